@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.IO;
+
+/// <summary>
+/// There are only two kinds: File and Directory.
+/// </summary>
+public enum FileBrowserType { File, Directory }
