@@ -260,11 +260,12 @@ public class Calculate : MonoBehaviour {
               // Aerated-concrete volume is wall thickness times net area, divided by one block's
               // volume to give a block count.
               float penobetonArea = Main.aVecBlockScale[j].z * (Main.aVecBlockScale[j].x * Main.aVecBlockScale[j].y - DoorWindowS(j));
-              aNWallMaterialPenobeton[i] = aNWallMaterialPenobeton[i] + System.Convert.ToInt16(penobetonArea / (Main.wallPenobetonBlock[0] * Main.wallPenobetonBlock[1] * Main.wallPenobetonBlock[2]));
+              int nPenobeton = System.Convert.ToInt16(penobetonArea / (Main.wallPenobetonBlock[0] * Main.wallPenobetonBlock[1] * Main.wallPenobetonBlock[2]));
+              aNWallMaterialPenobeton[i] = aNWallMaterialPenobeton[i] + nPenobeton;
               // A nonzero Price.wall[36] is used as a per-block price; otherwise Price.wall[35] is
               // applied per cubic metre.
               if (Price.wall[36] != 0) {
-                totalPenobetonMaterial[i] = totalPenobetonMaterial[i] + aNWallMaterialPenobeton[j] * Price.wall[36];
+                totalPenobetonMaterial[i] = totalPenobetonMaterial[i] + nPenobeton * Price.wall[36];
               }
               else {
                 totalPenobetonMaterial[i] = totalPenobetonMaterial[i] + penobetonArea * Price.wall[35];
@@ -504,8 +505,8 @@ public class Calculate : MonoBehaviour {
     Vector3 result1 = Vector3.zero;
     Vector3[] ps1 = new Vector3[3];
     ps1 [0] = new Vector3 (1.0f, .0f, .0f);
-    ps1 [0] = new Vector3 (0.0f, 1.0f, 0.0f);
-    ps1 [0] = new Vector3 (0.0f, 0.0f, 0.0f);
+    ps1 [1] = new Vector3 (0.0f, 1.0f, 0.0f);
+    ps1 [2] = new Vector3 (0.0f, 0.0f, 0.0f);
     int i = ps1.Length - 1;
     // Shoelace-style sum: half the magnitude of the summed cross products of consecutive vertices
     // gives the polygon area.

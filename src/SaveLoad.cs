@@ -97,6 +97,7 @@ public class SaveLoad : MonoBehaviour
             writer.WriteLine("P " + Main.aVecBlock[i].x + "," + Main.aVecBlock[i].y + "," + Main.aVecBlock[i].z);
 
             writer.WriteLine("S " + Main.aVecBlockScale[i].x + "," + Main.aVecBlockScale[i].y + "," + Main.aVecBlockScale[i].z);
+            writer.WriteLine("M " + Main.aBlockType[i]);
         }
 
         for (int i = 1; i < Main.numElement; i++)
@@ -176,11 +177,14 @@ public class SaveLoad : MonoBehaviour
                 {
                     Main.aElementFloor[Main.numElement] = Convert.ToInt16(Pos[1]);
                     s = reader.ReadLine();
+                    Main.aElementType[Main.numElement] = Convert.ToInt16(s.Split(delimiterChars)[1]);
+                    s = reader.ReadLine();
                     Pos = s.Split(delimiterChars);
                     Main.aVecElement[Main.numElement] = new Vector3(Convert.ToSingle(Pos[1]), Convert.ToSingle(Pos[2]), Convert.ToSingle(Pos[3]));
                     s = reader.ReadLine();
                     Pos = s.Split(delimiterChars);
                     Main.aVecElementScale[Main.numElement] = new Vector3(Convert.ToSingle(Pos[1]), Convert.ToSingle(Pos[2]), Convert.ToSingle(Pos[3]));
+                    Main.numElement++;
                 }
             }
             reader.Close();

@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The scripts share static state and one engine: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class StartTests
+{
+    static string Output(Action run)
+    {
+        TextWriter old = Console.Out;
+        var sw = new StringWriter();
+        Console.SetOut(sw);
+        try { run(); } finally { Console.SetOut(old); }
+        return sw.ToString();
+    }
+
+    [Fact]
+    public void StartScriptGoesFromSplashToMainMenu()
+    {
+        Console.SetIn(new StringReader("frames 100\nscreen\nframes 100\nscreen\nquit\n"));
+        string output = Output(() => Program.Main(new[] { "Begin" }));
+        Assert.NotNull(Host.Find("Main"));
+        Assert.Contains("Расчет", output.Substring(output.IndexOf("ExternalCall Initialization")));
+    }
+
+    [Fact]
+    public void WorkPrints90()
+    {
+        Assert.Contains("90", Output(() => { Host.Start("Work"); Host.Frames(1); }));
+    }
+
+    [Fact]
+    public void TrainingMovesAlongTheSunsArc()
+    {
+        Host.Start("training");
+        Host.Frames(2);
+        Vector3 start = Host.Find("training").transform.position;
+        Host.Frames(24);
+        Vector3 middle = Host.Find("training").transform.position;
+        Host.Frames(50);
+        Vector3 end = Host.Find("training").transform.position;
+        Assert.True(start.x < -4 && end.x > 4.9f && end.z > 8.9f);
+        Assert.True(middle.y > 1 && Mathf.Abs(end.y) < 0.01f);
+    }
+
+    [Fact]
+    public void MeshTutorLaysARoadWhereTheGroundIsClicked()
+    {
+        Host.Start("MeshTutor");
+        Host.Frames(1);
+        Host.Mouse(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+        Host.Down(0);
+        GameObject road = Engine.Objects.Single(go => go.name.StartsWith("Road"));
+        Assert.Equal(4, road.GetComponent<MeshFilter>().mesh.vertices.Length);
+        Assert.True(Mathf.Abs(road.transform.position.y - 0.01f) < 0.01f);
+    }
+
+    [Fact]
+    public void AnimCreateLaysBrickRowsAroundOpenings()
+    {
+        Host.Start("AnimCreate");
+        Host.Frames(400);
+        var bricks = Engine.Objects.Where(go => go.name.StartsWith("ShBlock")).ToList();
+        Assert.True(bricks.Count > 40);
+        Assert.Contains(bricks, b => Mathf.Abs(b.transform.eulerAngles.y - 90) < 0.1f);
+        Assert.Contains(bricks, b => b.transform.localScale.x < 0.39f);
+    }
+
+    [Fact]
+    public void PageBridgeGetsTheSiteNameOrGivesUp()
+    {
+        string output = Output(() => { Host.Start("wwww", "www.my-site.example/house"); Host.Frames(150); });
+        Assert.Contains("ExternalCall Initialization", output);
+        Assert.Equal("www-my-site-example-house", ReadSiteName.txtDir);
+        Host.Start("wwww");
+        Host.Frames(450);
+        Assert.Equal("nosite", ReadSiteName.txtDir);
+        Host.Start("ReadFromWWW", "site.example");
+        Host.Frames(1);
+        Assert.Contains(Host.Screen(), d => d.Text == "site.example");
+    }
+
+    [Fact]
+    public void HelpTourStepsAndWaitsForEdit()
+    {
+        Host.Start("wwww");
+        Host.Frames(5);
+        for (int i = 0; i < 6; i++) Assert.True(Host.Press("Далее"));
+        Assert.Equal(6, Help.numHelp);
+        Assert.True(Host.Press("Назад"));
+        Assert.True(Host.Press("Далее"));
+        Assert.True(Host.Press("Редактировать"));
+        Host.Frames(2);
+        Assert.Equal(7, Help.numHelp);
+        Assert.True(Host.Press("Закрыть"));
+        Assert.False(Main.fHelp);
+    }
+
+    [Fact]
+    public void SponsorBannerOpensItsAddressAndSlidesAway()
+    {
+        Host.Start("wwww");
+        Host.Frames(5);
+        Host.Mouse(Menu.menuMasterLeftWidth + 100, 25);
+        string output = Output(() => { Host.Down(0); Host.Up(0); });
+        Assert.Contains("OpenURL http", output);
+        Host.Frames(3600);
+        Assert.Null(Host.Find("Reklama").GetComponent<Reklama>());
+    }
+
+    [Fact]
+    public void CalculateAreas()
+    {
+        var calculate = new Calculate();
+        Assert.Equal(0.5f, calculate.Area(), 3);
+        Assert.Equal(6f, calculate.AreaOfTriangle(Vector3.zero, new Vector3(3, 0, 0), new Vector3(0, 4, 0)), 3);
+    }
+}
