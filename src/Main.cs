@@ -570,6 +570,7 @@ public class Main : MonoBehaviour
                 }
             }   //  if (aBlockFloor[i]==1)
         }       //  for (num)
+        num++;  //  следующий свободный слот после копий
 
         fFundGenBegin = false;
     }           //  IEnumerator FondGen

@@ -113,6 +113,14 @@ public class StartTests
     }
 
     [Fact]
+    public void StartIsReportedToTheServer()
+    {
+        using var server = ServerTests.StartServer(out string dir);
+        string output = Output(() => { Host.Start("wwww"); Host.Frames(2); });
+        Assert.Contains("statistic: start", output);
+    }
+
+    [Fact]
     public void CalculateAreas()
     {
         var calculate = new Calculate();
