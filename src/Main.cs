@@ -56,14 +56,14 @@ public class Main : MonoBehaviour
     
     public static System.Collections.ArrayList aTownName = new System.Collections.ArrayList();
     //  на каждом этаже на каждой стене количеству дверей 
-    public static int[,] aNumDoor = new int[10, 5];
+    public static int[,] aNumDoor = new int[11, 5];
     /// <summary>
     /// The Prev tables hold the counts already built. Any cell where the current count is greater
     /// than Prev is pending work for AddElement.
     /// </summary>
-    public static int[,] aNumDoorPrev = new int[10, 5];
-    public static int[,] aNumWindow = new int[10, 5];
-    public static int[,] aNumWindowPrev = new int[10, 5];
+    public static int[,] aNumDoorPrev = new int[11, 5];
+    public static int[,] aNumWindow = new int[11, 5];
+    public static int[,] aNumWindowPrev = new int[11, 5];
     
     public static int[] aPlateFloor = new int[blockMax];      //  на каком этаже располож плита перекр
     public static Vector3[] aVecBlock = new Vector3[blockMax];

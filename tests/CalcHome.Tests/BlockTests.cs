@@ -166,4 +166,20 @@ public class BlockTests
         Assert.Null(Host.Find(window));
         Assert.Equal(Vector3.zero, Main.aVecElementScale[Slot(window)]);
     }
+
+    [Fact]
+    public void FoundationIsGeneratedUnderTheFirstFloorWalls()
+    {
+        StartHouse();
+        Edit();
+        Assert.True(Host.Press("Фундамент по стенам"));
+        Host.Frames(10);
+        var fund = Engine.Objects.Where(g => g.GetComponent<Block>() != null && g.layer == Main.layerFundament).ToList();
+        Assert.Equal(4, fund.Count);
+        for (int i = 4; i < 8; i++)
+            Assert.Contains(fund, f => (f.transform.position - new Vector3(Main.aVecBlock[i].x, -1.05f, Main.aVecBlock[i].z)).magnitude < 0.01f
+                && (f.transform.localScale - new Vector3(Main.aVecBlockScale[i].x, 2.1f, 0.4f)).magnitude < 0.01f);
+        // the next wall takes a free slot
+        Assert.Equal(Vector3.zero, Main.aVecBlockScale[Main.num]);
+    }
 }
