@@ -9,7 +9,7 @@ public class MenuTests
     static HttpListener server;
 
     // The server stand-in in-process on a free port (site data, price list); the house built, help closed.
-    static void StartHouse()
+    internal static void StartHouse()
     {
         server ??= ServerTests.StartServer(out _);
         Host.Start("wwww", "site.example");
@@ -19,14 +19,14 @@ public class MenuTests
     }
 
     // Frames until Main's coroutines have built what was asked.
-    static void Built()
+    internal static void Built()
     {
         Host.Frames(2);
         for (int i = 0; i < 600 && (Main.num == 0 || Main.fCreateHouse || Main.fAddElement); i++) Host.Frames(1);
         Host.Frames(5);
     }
 
-    static void Press(string text)
+    internal static void Press(string text)
     {
         Assert.True(Host.Press(text), "no button " + text);
         Built();

@@ -1,0 +1,81 @@
+using UnityEngine;
+using Xunit;
+
+// The master menu's choices read by the calculation; the work menu's view (Camera1): 3D orbit, zoom, pan, 2D plan.
+public class ViewTests
+{
+    [Fact]
+    public void FoundationWallAndRoofChoicesReachTheCalculation()
+    {
+        MenuTests.StartHouse();
+        MenuTests.Press("Фундамент");
+        MenuTests.Press("Ростверковый");
+        MenuTests.Press("Котлован техникой");
+        MenuTests.Press("Оклеечная");
+        MenuTests.Press("ЭТАЖ 1");
+        MenuTests.Press("Материал: " + Menu.sTypeWall);
+        MenuTests.Press("Шлакоблок");
+        MenuTests.Press("КРЫША");
+        MenuTests.Press("Ондулин");
+        MenuTests.Press("Расчет");
+        for (int i = 0; i < 300 && Main.fCalc; i++) Host.Frames(1);
+        Assert.Equal((1, 1, true, 2, 20, 3), (Menu.typeFundament, Menu.typeFundamentKotlovan, Menu.typeFundamentGidroizolyatsiyaIs,
+            Menu.typeFundamentGidroizolyatsiya, Menu.typeWallOnly, Menu.typeMaterialRoof));
+        foreach (string s in new[] { "Ростверковый", "техникой", "Материал:Шлакоблок", "Цена, шт:45", "Материал: Ондулин", "Цена за м2:300руб" })
+            Assert.Contains(s, Calculate.Result);
+        Assert.True(Calculate.sFund > 0);
+        Assert.Equal(Calculate.sFund * Price.gidroizolyatsiyaOkleechnaya, Calculate.totalFundGidroizolyatsiya);
+        Assert.Equal(Calculate.totalFundWorkKotlovan + Calculate.totalFundWorkWall + Calculate.totalFundWorkPillar
+            + Calculate.totalFundGidroizolyatsiya, Calculate.totalFundWork);
+    }
+
+    static void LooksAt(Transform t, Vector3 centre)
+    {
+        Assert.True((t.TransformDirection(Vector3.forward) - (centre - t.position).normalized).magnitude < 0.01f);
+    }
+
+    [Fact]
+    public void OrbitZoomAndPanIn3DThenPlanIn2D()
+    {
+        MenuTests.StartHouse();
+        MenuTests.Press("Редактировать");
+        Transform cam = Host.Find("Camera").transform;
+        Camera1 view = cam.GetComponent<Camera1>();
+        Vector3 centre = new Vector3(Camera1.cameraX0, Camera1.cameraY0, Camera1.cameraZ0);
+        // правая кнопка, курсор правее центра экрана: камера обходит центр по кругу
+        float angle = Camera1.cameraAngleY, r = view.cameraR;
+        Vector3 at = cam.position;
+        Host.Mouse(1100, 400);
+        Host.Down(1);
+        Host.Frames(5);
+        Host.Up(1);
+        Assert.True(Camera1.cameraAngleY > angle);
+        Assert.True((cam.position - at).magnitude > 0.1f);
+        Assert.Equal(r, (cam.position - centre).magnitude, 2);
+        LooksAt(cam, centre);
+        // колесо приближает
+        Host.Scroll(0.3f);
+        Assert.Equal(r - 3, view.cameraR, 3);
+        // средняя кнопка: перетаскивание сдвигает центр обзора
+        Host.Mouse(800, 300);
+        Host.Down(2);
+        Host.Mouse(900, 250);
+        Host.Frames(3);
+        Host.Up(2);
+        Assert.NotEqual((centre.x, centre.z), (Camera1.cameraX0, Camera1.cameraZ0));
+        LooksAt(cam, new Vector3(Camera1.cameraX0, Camera1.cameraY0, Camera1.cameraZ0));
+        // 2D: вид сверху над центром, ортогональная проекция, колесо меняет размер в пределах 2..48
+        MenuTests.Press("2D");
+        Camera camera = cam.GetComponent<Camera>();
+        Assert.True(camera.orthographic);
+        Assert.Equal((Camera1.cameraX0, Camera1.cameraZ0), (cam.position.x, cam.position.z));
+        Assert.True((cam.TransformDirection(Vector3.forward) - Vector3.down).magnitude < 0.01f);
+        float size = camera.orthographicSize;
+        Host.Scroll(0.1f);
+        Assert.Equal(size * 0.8f, camera.orthographicSize, 3);
+        Host.Scroll(1);
+        Assert.Equal(2, camera.orthographicSize);
+        Host.Scroll(-20);
+        Assert.Equal(48, camera.orthographicSize);
+    }
+}
