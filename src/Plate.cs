@@ -100,6 +100,7 @@ public class Plate : MonoBehaviour
 				if(Main.operation=="del")  
 				if(Input.GetKeyDown(KeyCode.Mouse0))
 				{
+					Main.aVecPlateScale[num]=Vector3.zero;
 					Destroy(gameObject);
 				}
 				
@@ -131,6 +132,7 @@ public class Plate : MonoBehaviour
 						if(transform.localScale.z==1.5f)
 			        	transform.position=new Vector3(Mathf.Round(Camera1.vecPoint.x*4)/4,
 			                    Camera1.vecPoint.y, Mathf.Round(Camera1.vecPoint.z*4)/4);								
+						Main.aVecPlate[num]=transform.position;
 					}
 				}
 				else

@@ -10,7 +10,7 @@ public class BlockTests
     static HttpListener server;
 
     // The house that the master menu builds from the site data of the server stand-in.
-    static void StartHouse()
+    internal static void StartHouse()
     {
         server ??= ServerTests.StartServer(out _);
         Host.Start("wwww", "site.example");
@@ -18,10 +18,10 @@ public class BlockTests
         Host.Frames(2);
     }
 
-    static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
+    internal static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
 
     // Work menu on floor 1, help closed.
-    static void Edit() { Main.fHelp = false; Assert.True(Host.Press("Редактировать")); Host.Frames(2); }
+    internal static void Edit() { Main.fHelp = false; Assert.True(Host.Press("Редактировать")); Host.Frames(2); }
 
     // Moves the mouse over the 3D view until the cursor picks an object named prefix + n.
     static string Aim(string prefix)

@@ -37,7 +37,7 @@ public class RoofTests
     static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.02f, expected + " != " + actual); }
 
     // Puts the mouse where the main (perspective) camera sees p and runs a frame.
-    static void Aim(Vector3 p)
+    internal static void Aim(Vector3 p)
     {
         Camera cam = Camera.main;
         Vector3 d = Quaternion.Inverse(cam.transform.rotation) * (p - cam.transform.position);

@@ -1,0 +1,79 @@
+using UnityEngine;
+using Xunit;
+
+// The work menu's plates (Plate, PlateFon) laid, rotated and deleted by clicks; plates and walls moved by dragging.
+public class WorkTests
+{
+    static void Press(string text) { Assert.True(Host.Press(text), "no button " + text); Host.Frames(2); }
+
+    // A click that lasts a few frames, as a user's does.
+    static void Click() { Host.Down(0); Host.Frames(2); Host.Up(0); Host.Frames(2); }
+
+    // Holds the button on from past Camera1's delay (0.1 s), moves the mouse to the ground point to, releases.
+    static void Drag(Vector3 from, Vector3 to)
+    {
+        RoofTests.Aim(from);
+        Host.Down(0);
+        Host.Frames(10);
+        Assert.True(Camera1.fModMoveEnable);
+        RoofTests.Aim(to);
+        Host.Up(0);
+        Assert.False(Camera1.fModMoveEnable);
+    }
+
+    // Floor 1, work menu, Плита, Добавить: a plate laid on the ground at p; returns its name.
+    static string Lay(Vector3 p)
+    {
+        BlockTests.StartHouse();
+        BlockTests.Edit();
+        Press("Плита");
+        Press("Добавить");
+        RoofTests.Aim(p);
+        Click();
+        return "Plate" + (Main.numPlate - 1);
+    }
+
+    [Fact]
+    public void PlateIsLaidRotatedAndDeleted()
+    {
+        string name = Lay(new Vector3(9.03f, 0, 2.98f));
+        // the master's strips fill slots 1-12 (floors 0 and 1); the click takes slot 13
+        Assert.Equal(("Plate13", 14), (name, Main.numPlate));
+        GameObject plate = Host.Find(name);
+        BlockTests.Near(new Vector3(9, 0, 3), plate.transform.position);
+        BlockTests.Near(new Vector3(10, 0.22f, 1), plate.transform.localScale);
+        BlockTests.Near(new Vector3(9, 0, 3), Main.aVecPlate[13]);
+        BlockTests.Near(new Vector3(Main.houseLenght, Main.plateThickness, Main.plateWidth), Main.aVecPlateScale[13]);
+        Assert.Equal((1, Main.layerFloor2), (Main.aPlateFloor[13], plate.layer));
+        // Править, Поворот: a click turns it a quarter about Y
+        Press("Править");
+        Press("Поворот");
+        RoofTests.Aim(new Vector3(9, 0.11f, 3));
+        Assert.Equal(name, Camera1.nameBlock);
+        Click();
+        Assert.Equal(90f, plate.transform.eulerAngles.y, 1);
+        BlockTests.Near(new Vector3(0, 90, 0), Main.aVecPlateRotate[13]);
+        // Удалить: a click removes it
+        Press("Удалить");
+        RoofTests.Aim(new Vector3(9, 0.11f, 3));
+        Assert.Equal(name, Camera1.nameBlock);
+        Click();
+        Assert.Null(Host.Find(name));
+        Assert.Equal(Vector3.zero, Main.aVecPlateScale[13]);
+    }
+
+    [Fact]
+    public void PlateAndWallAreMovedByDragging()
+    {
+        string name = Lay(new Vector3(9, 0, 3));
+        Press("Править");
+        Drag(new Vector3(9, 0.11f, 3), new Vector3(10.52f, 0, 1.49f));
+        BlockTests.Near(new Vector3(10.5f, 0, 1.5f), Host.Find(name).transform.position);
+        BlockTests.Near(new Vector3(10.5f, 0, 1.5f), Main.aVecPlate[13]);
+        // Стена: the front wall of floor 1, held away from its ends
+        Press("Стена");
+        Drag(new Vector3(4.5f, 1.35f, -0.19f), new Vector3(4, 0, -2));
+        BlockTests.Near(new Vector3(4, 1.35f, -2), Main.aVecBlock[4]);
+        BlockTests.Near(Main.aVecBlock[4], Host.Find("Block4").transform.position);
+    }
+}
