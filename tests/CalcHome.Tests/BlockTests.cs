@@ -1,22 +1,13 @@
 using System;
 using System.Linq;
-using System.Net;
 using UnityEngine;
 using Xunit;
 
 // Walls (Block) and openings (Element): the master house, drawing and clicking in the work menu.
 public class BlockTests
 {
-    static HttpListener server;
-
     // The house that the master menu builds from the site data of the server stand-in.
-    internal static void StartHouse()
-    {
-        server ??= ServerTests.StartServer(out _);
-        Host.Start("wwww", "site.example");
-        for (int i = 0; i < 600 && (Main.num == 0 || Main.fCreateHouse); i++) Host.Frames(1);
-        Host.Frames(2);
-    }
+    internal static void StartHouse() { MenuTests.StartHouse(); }
 
     internal static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
 

@@ -1,17 +1,14 @@
 using System.Linq;
-using System.Net;
 using UnityEngine;
 using Xunit;
 
 // The master and work menus (Menu), clicked by their texts on the main scene.
 public class MenuTests
 {
-    static HttpListener server;
-
     // The server stand-in in-process on a free port (site data, price list); the house built, help closed.
     internal static void StartHouse()
     {
-        server ??= ServerTests.StartServer(out _);
+        ServerTests.SharedServer();
         Host.Start("wwww", "site.example");
         Built();
         Main.fHelp = false;

@@ -1,30 +1,15 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 // The roof (Roof, RoofPoint) and the wall's end grip (Marker) on the main scene.
 public class RoofTests
 {
-    static HttpListener server;
-
     // The server stand-in in-process on a free port; the house and its roof built, help closed.
     static void StartHouse()
     {
-        if (server == null)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "data", "site.txt"))) dir = Path.GetDirectoryName(dir);
-            server = WebServer.Start(port, Path.Combine(dir, "data"), Path.Combine(Path.GetTempPath(), "calchome-rooftests"));
-            Host.ServerUrl = "http://localhost:" + port + "/";
-        }
+        ServerTests.SharedServer();
         Host.Start("wwww", "site.example");
         Until(() => Main.num > 0 && !Main.fCreateHouse && Roof.numKrajPoint[1] == 4);
         Main.fHelp = false;

@@ -30,6 +30,15 @@ public class ServerTests
         return WebServer.Start(port, Path.Combine(dir, "data"), Path.Combine(dir, "projects"));
     }
 
+    static string sharedUrl;
+
+    // The server stand-in with the shipped data, started once and shared; Host.ServerUrl points at it.
+    internal static void SharedServer()
+    {
+        if (sharedUrl == null) { StartServer(out _); sharedUrl = Host.ServerUrl; }
+        Host.ServerUrl = sharedUrl;
+    }
+
     static List<GameObject> Blocks() => Engine.Objects.Where(go => go.GetComponent<Block>() != null).ToList();
 
     static List<string> Shapes() =>
