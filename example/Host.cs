@@ -75,11 +75,10 @@ public static class Host
 
     static T Add<T>(string name) where T : MonoBehaviour { return new GameObject(name).AddComponent<T>(); }
 
-    static GameObject Prefab<T>(string name, int layer = 0) where T : MonoBehaviour
+    static GameObject Prefab<T>(string name) where T : MonoBehaviour
     {
         GameObject go = GameObject.CreatePrimitive(PrimitiveType.Cube);
         go.name = name;
-        go.layer = layer;
         go.AddComponent<T>();
         Engine.Prefab(go);
         return go;

@@ -13,10 +13,9 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        public string url;
         public string text = "";
         /// <summary>Null on success; the message on failure or a non-success status.</summary>
         public string error;
@@ -28,7 +27,6 @@ namespace UnityEngine
         /// <summary>POST of the form's fields, url-encoded.</summary>
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             try
             {
                 var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
@@ -40,7 +38,5 @@ namespace UnityEngine
             catch (Exception e) { error = e.Message; }
             isDone = true;
         }
-
-        public void Dispose() { }
     }
 }
