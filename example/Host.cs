@@ -60,7 +60,7 @@ public static class Host
 
     /// <summary>
     /// Clicks the button or toggle that the last frame drew with this text: the mouse goes to
-    /// its centre, one frame with the left button down, one with it up.
+    /// its centre for a frame, then one frame with the left button down, one with it up.
     /// </summary>
     public static bool Press(string text)
     {
@@ -68,6 +68,7 @@ public static class Host
         if (drawn.Count == 0) return false;
         Rect r = drawn[drawn.Count - 1].Rect;
         Mouse(r.x + r.width / 2, UnityEngine.Screen.height - (r.y + r.height / 2));
+        Engine.Frame();
         Down(0);
         Up(0);
         return true;

@@ -1,6 +1,6 @@
 // The start: a console program that does the host's part. Commands on standard input, one a line:
 // frames N | mouse X Y | down B | up B | scroll V | press TEXT | screen | quit
-// Usage: Example [scene] [site] [--server=URL]   (the server address also from CALCHOME_SERVER)
+// Usage: Example [scene] [site] [--server=URL]   (the server address also from HOUSE_SERVER)
 using System;
 using System.Linq;
 
@@ -10,7 +10,7 @@ public static class Program
     {
         string[] plain = args.Where(a => !a.StartsWith("--")).ToArray();
         string server = args.Where(a => a.StartsWith("--server=")).Select(a => a.Substring(9)).FirstOrDefault()
-                        ?? Environment.GetEnvironmentVariable("CALCHOME_SERVER");
+                        ?? Environment.GetEnvironmentVariable("HOUSE_SERVER");
         if (server != null) Host.ServerUrl = server;
         Host.Start(plain.Length > 0 ? plain[0] : "Begin", plain.Length > 1 ? plain[1] : null);
         string line;

@@ -6,7 +6,7 @@
 //   list      (folder)         -> имена проектов папки, по одному в строке
 //   load      (folder,name)    -> текст проекта
 //   statistic (s)              -> печатает статистику, отвечает "ok"
-// Запуск: Server [port] [dataDir] [projectsDir]  (порт также из CALCHOME_PORT; по умолчанию 8085, data, projects)
+// Запуск: Server [port] [dataDir] [projectsDir]  (порт также из HOUSE_PORT; по умолчанию 8085, data, projects)
 using System;
 using System.Collections.Specialized;
 using System.IO;
@@ -88,7 +88,7 @@ public static class WebServer
 
     public static void Main(string[] args)
     {
-        string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("CALCHOME_PORT") ?? "8085";
+        string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("HOUSE_PORT") ?? "8085";
         Start(int.Parse(port), args.Length > 1 ? args[1] : "data", args.Length > 2 ? args[2] : "projects");
         Console.WriteLine("server stand-in on http://localhost:" + port + "/");
         Thread.Sleep(Timeout.Infinite);

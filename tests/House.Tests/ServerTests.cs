@@ -15,7 +15,7 @@ public class ServerTests
     /// </summary>
     public static HttpListener StartServer(out string dir, string site = null, string siteText = null)
     {
-        dir = Directory.CreateTempSubdirectory("calchome").FullName;
+        dir = Directory.CreateTempSubdirectory("house").FullName;
         string repo = System.AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(repo, "data", "price.txt"))) repo = Path.GetDirectoryName(repo);
         Directory.CreateDirectory(Path.Combine(dir, "data", "sites"));
