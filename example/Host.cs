@@ -32,7 +32,7 @@ public static class Host
         };
         Engine.Scenes["Begin"] = SceneBegin;
         Engine.Scenes["wwww"] = SceneMain;
-        Engine.Scenes["AnimCreate"] = () => { MakeCamera(); Add<AnimCreate>("AnimCreate").gShBlock = Prefab<ShBlock>("ShBlock"); };
+        Engine.Scenes["AnimCreate"] = SceneAnimCreate;
         Engine.Scenes["MeshTutor"] = SceneMeshTutor;
         Engine.Scenes["training"] = () => Add<training>("training");
         Engine.Scenes["Work"] = () => Add<Work>("Work");
@@ -141,6 +141,15 @@ public static class Host
         Cube("Pointer", Main.layerPointer, Vector3.zero, Vector3.one).AddComponent<Pointer>().gsCalc = new GUIStyle();
         Cube("PlateFon", 0, Vector3.zero, new Vector3(200, 0.001f, 200)).AddComponent<PlateFon>();
         Cube("Ground", Main.layerFon, new Vector3(0, -0.005f, 0), new Vector3(200, 0.01f, 200));
+    }
+
+    // кирпич кладки - размер vecShBlock из AnimCreate
+    static void SceneAnimCreate()
+    {
+        MakeCamera();
+        GameObject brick = Prefab<ShBlock>("ShBlock");
+        brick.transform.localScale = new Vector3(0.4f, 0.2f, 0.2f);
+        Add<AnimCreate>("AnimCreate").gShBlock = brick;
     }
 
     static void SceneMeshTutor()

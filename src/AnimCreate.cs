@@ -139,14 +139,14 @@ public class AnimCreate : MonoBehaviour
                 gDoorWindow [i].layer = 1;
                 gDoorWindow [i].name = "DoorWindow" + i;
 
-                // Wall length is recomputed here but only the horizontal opening borders below use
-                // wall-local distance; x is the horizontal offset along the wall, y is height.
+                // Wall length: the horizontal opening borders below are, like z in the rows, the
+                // length left to the wall's end; x is the horizontal offset along the wall, y is height.
                 z = Vector3.Distance (veclineBegin [numWallForDoorWindow [i]], veclineEnd [numWallForDoorWindow [i]]);
-                // Border x and y are the left and right edges along the wall, z is the top and w
-                // the bottom. Example for opening 1: centre 1.8, width 1.4 gives left 1.1, right
-                // 2.5; height 0.6 and 1.2 tall give top 1.2, bottom 0.0.
-                vecElementBorder [i].x = 0 + vecDoorWindow [i].x - vecDoorWindowScale [i].x/2;
-                vecElementBorder [i].y = 0 + vecDoorWindow [i].x + vecDoorWindowScale [i].x/2;
+                // Border x and y are the far and near edges as length left on the wall, z is the top
+                // and w the bottom. Example for opening 1 (wall 8): centre 1.8, width 1.4 gives 5.5
+                // and 6.9; height 0.6 and 1.2 tall give top 1.2, bottom 0.0.
+                vecElementBorder [i].x = z - vecDoorWindow [i].x - vecDoorWindowScale [i].x/2;
+                vecElementBorder [i].y = z - vecDoorWindow [i].x + vecDoorWindowScale [i].x/2;
                 vecElementBorder [i].z = vecDoorWindow [i].y + vecDoorWindowScale [i].y/2;
                 vecElementBorder [i].w = vecDoorWindow [i].y - vecDoorWindowScale [i].y/2;
             }
@@ -273,11 +273,11 @@ public class AnimCreate : MonoBehaviour
                         // Both branches instantiate the same full block; shBlockLength is computed
                         // but not applied to the instance.
                         if (z >= vecShBlock.x/2) {
-                            // Bricks are raised by 1 above the row height y.
+                            // Bricks sit at the row height y that was checked.
                             Instantiate (gShBlock, 
                                 new Vector3 (
                                 Begin.x+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Cos(aAngleRad[i]), 
-                                y+1f, 
+                                y, 
                                 Begin.z+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Sin(aAngleRad[i])),
                                 transform.rotation);	// создать полнфй shBlock и присвоить координаты начала
                         }
@@ -285,7 +285,7 @@ public class AnimCreate : MonoBehaviour
                             Instantiate (gShBlock, 
                                 new Vector3 (
                                 Begin.x+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Cos(aAngleRad[i]), 
-                                y+1f, 
+                                y, 
                                 Begin.z+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Sin(aAngleRad[i])),
                                 transform.rotation);	// создать усеченный shBlock и присвоить координаты начала
                         }
