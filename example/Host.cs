@@ -55,6 +55,7 @@ public static class Host
     public static void Down(int b) { Engine.SetButton(b, true); Engine.Frame(); }
     public static void Up(int b) { Engine.SetButton(b, false); Engine.Frame(); }
     public static void Scroll(float v) { Engine.Scroll(v); Engine.Frame(); }
+    public static void Type(string text) { Engine.Type(text); Engine.Frame(); }
     public static List<(string Text, Rect Rect)> Screen() { return Engine.Drawn.ToList(); }
     public static GameObject Find(string name) { return Engine.Objects.FirstOrDefault(go => go.name == name); }
 

@@ -1,5 +1,5 @@
 // The start: a console program that does the host's part. Commands on standard input, one a line:
-// frames N | mouse X Y | down B | up B | scroll V | press TEXT | screen | quit
+// frames N | mouse X Y | down B | up B | scroll V | press TEXT | type TEXT (\b is Backspace) | screen | quit
 // Usage: Example [scene] [site] [--server=URL]   (the server address also from HOUSE_SERVER)
 using System;
 using System.Linq;
@@ -25,6 +25,7 @@ public static class Program
                 case "down": Host.Down(int.Parse(w[1])); break;
                 case "up": Host.Up(int.Parse(w[1])); break;
                 case "scroll": Host.Scroll(float.Parse(w[1])); break;
+                case "type": Host.Type(rest.Replace("\\b", "\b")); break;
                 case "press": if (!Host.Press(rest)) Console.WriteLine("no button: " + rest); break;
                 case "screen":
                     foreach (var d in Host.Screen())

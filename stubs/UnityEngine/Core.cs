@@ -27,6 +27,7 @@ namespace UnityEngine
         internal static List<Object> destroys = new List<Object>();
         internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
         internal static float scroll;
+        internal static string typed = "";
         static double lastDown = -1;
         static Vector2 lastDownPos;
         static int clicks;
@@ -40,10 +41,12 @@ namespace UnityEngine
             now = 0;
             held = new bool[3]; down = new bool[3]; up = new bool[3];
             scroll = 0;
+            typed = "";
             MousePosition = Vector3.zero;
             lastDown = -1;
             clicks = 0;
             GUI.pressed = null;
+            GUI.focused = null;
         }
 
         static void Clear()
@@ -84,6 +87,9 @@ namespace UnityEngine
 
         public static void Scroll(float v) => scroll = v;
 
+        /// <summary>Characters typed in the next frame; '\b' is Backspace.</summary>
+        public static void Type(string text) => typed = text;
+
         public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
         static IEnumerable<MonoBehaviour> Behaviours() =>
@@ -113,6 +119,7 @@ namespace UnityEngine
                 Gui(gui, EventType.MouseDown, m);
             }
             if (up[0]) Gui(gui, EventType.MouseUp, m);
+            foreach (char c in typed) Gui(gui, EventType.KeyDown, m, c);
             Drawn.Clear();
             Gui(gui, EventType.Repaint, m);
 
@@ -127,11 +134,12 @@ namespace UnityEngine
             now += (double)(decimal)Step;
             down = new bool[3]; up = new bool[3];
             scroll = 0;
+            typed = "";
         }
 
-        static void Gui(List<MonoBehaviour> list, EventType type, Vector2 m)
+        static void Gui(List<MonoBehaviour> list, EventType type, Vector2 m, char character = '\0')
         {
-            var e = Event.current = new Event { type = type, clickCount = clicks };
+            var e = Event.current = new Event { type = type, clickCount = clicks, character = character };
             foreach (var b in list)
             {
                 if (!b.enabled || b.destroyed) continue;

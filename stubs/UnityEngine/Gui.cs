@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum EventType { MouseDown = 0, MouseUp = 1, Repaint = 7, Layout = 8, Used = 12 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, Repaint = 7, Layout = 8, Used = 12 }
 
     public class Event
     {
@@ -13,6 +13,8 @@ namespace UnityEngine
         /// <summary>GUI space: y grows downward from the top, relative to the current area.</summary>
         public Vector2 mousePosition;
         public int clickCount;
+        /// <summary>The typed character of a KeyDown; '\b' is Backspace.</summary>
+        public char character;
         public void Use() => type = EventType.Used;
     }
 
@@ -36,6 +38,7 @@ namespace UnityEngine
     public static class GUI
     {
         internal static Rect? pressed;   // the control that took the last MouseDown, in GUI space
+        internal static Rect? focused;   // the text field that has the keyboard focus, in GUI space
         internal static Vector2 offset;  // origin of the current area
         internal static float rowY, rowWidth;
         static readonly Stack<(Vector2 offset, float y, float width)> areas = new Stack<(Vector2, float, float)>();
@@ -92,7 +95,19 @@ namespace UnityEngine
         public static bool Button(Rect position, string text) => Button(position, text, null);
         public static bool Button(Rect position, string text, GUIStyle style) { Record(position, text); return Click(position); }
         public static bool Toggle(Rect position, bool value, string text) { Record(position, text); return Click(position) ? !value : value; }
-        public static string TextField(Rect position, string text) { Record(position, text); return text; }
+        // A click in the field gives it the keyboard focus; the focused field takes the typed characters.
+        public static string TextField(Rect position, string text)
+        {
+            Record(position, text);
+            var e = Event.current;
+            if (e.type == EventType.MouseDown && position.Contains(e.mousePosition)) { focused = Global(position); e.Use(); }
+            else if (e.type == EventType.KeyDown && focused == Global(position))
+            {
+                text = e.character != '\b' ? text + e.character : text.Length > 0 ? text.Remove(text.Length - 1) : text;
+                e.Use();
+            }
+            return text;
+        }
         public static void DrawTexture(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
     }
