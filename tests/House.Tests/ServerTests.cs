@@ -41,7 +41,7 @@ public class ServerTests
 
     static List<GameObject> Blocks() => Engine.Objects.Where(go => go.GetComponent<Block>() != null).ToList();
 
-    static List<string> Shapes() =>
+    internal static List<string> Shapes() =>
         Blocks().Select(b => b.transform.position + " " + b.transform.localScale + " " + b.transform.eulerAngles).OrderBy(s => s).ToList();
 
     [Fact]

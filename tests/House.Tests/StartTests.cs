@@ -28,6 +28,33 @@ public class StartTests
     }
 
     [Fact]
+    public void TwoTypedProjectsAreSavedListedAndLoadedBack()
+    {
+        using var server = ServerTests.StartServer(out _);
+        // the work menu's name field [5,305,140,30] is clicked at its centre (from the bottom-left), its blank erased
+        string edit = "frames 300\npress Закрыть\npress Редактировать\nframes 5\n", name = "mouse 75 480\ndown 0\nup 0\ntype \\b";
+        string Run(string commands)
+        {
+            Console.SetIn(new StringReader(edit + commands + "quit\n"));
+            return Output(() => Program.Main(new[] { "wwww" }));
+        }
+        // Открыть and Загрузить while no project is saved load nothing
+        string output = Run("press Открыть\nframes 5\npress Загрузить\nframes 100\n" + name + "дом один\npress Сохранить\nframes 5\n");
+        var first = ServerTests.Shapes();
+        Assert.True(first.Count == 8 && !Main.fLoadData && !output.Contains("Exception"));
+        Run("press Мастер\npress + Длина\nframes 5\npress Редактировать\n" + name + "дом два\npress Сохранить\nframes 5\n");
+        var second = ServerTests.Shapes();
+        Assert.NotEqual(first, second);
+        foreach (var (project, saved) in new[] { ("дом один", first), ("дом два", second) })
+        {
+            Assert.DoesNotContain("no button", Run("press Открыть\nframes 5\npress " + project + "\npress Загрузить\nframes 200\n"));
+            Assert.Equal(new object[] { "дом два", "дом один" }, Main.aFileName.ToArray());
+            Assert.True(Main.fLoadData && Main.fileName == project);
+            Assert.Equal(saved, ServerTests.Shapes());
+        }
+    }
+
+    [Fact]
     public void WorkPrints90()
     {
         Assert.Contains("90", Output(() => { Host.Start("Work"); Host.Frames(1); }));
