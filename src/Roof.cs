@@ -11,7 +11,7 @@ public class Roof : MonoBehaviour
 	public static int numRoof = 1;
 	public static int numRoofMax = 1;
 	static int nPointMax = 10;
-	// строки 0..numRoofMax: SaveLoad обходит и 1..numRoofMax, и 0..numRoofMax-1
+	// строки 0..numRoofMax: SaveLoad обходит 1..numRoofMax
 	public static int[] numKonekPoint = new int[numRoofMax + 1];
 	public static int[] numKrajPoint = new int[numRoofMax + 1];
 	public static Vector3[,] vecKonek = new Vector3[numRoofMax + 1, nPointMax];

@@ -108,16 +108,15 @@ public class SaveLoad : MonoBehaviour
             writer.WriteLine("S " + Main.aVecElementScale[i].x + "," + Main.aVecElementScale[i].y + "," + Main.aVecElementScale[i].z);
         }
 
-        // Here roofs run from 0 to numRoofMax - 1 and points start at index 1, unlike the ranges
-        // in SaveWWWData.
-        for (int n = 0; n < Roof.numRoofMax; n++)
+        // Roofs and points run over the same ranges as in SaveWWWData.
+        for (int n = 1; n <= Roof.numRoofMax; n++)
         {
-            for (int i = 1; i < Roof.numKonekPoint[n]; i++)
+            for (int i = 0; i < Roof.numKonekPoint[n]; i++)
             {
                 writer.WriteLine("fRKon");
                 writer.WriteLine("P " + Roof.vecKonek[n, i].x + "," + Roof.vecKonek[n, i].y + "," + Roof.vecKonek[n, i].z);
             }
-            for (int i = 1; i < Roof.numKrajPoint[n]; i++)
+            for (int i = 0; i < Roof.numKrajPoint[n]; i++)
             {
                 writer.WriteLine("fRKrj");
                 writer.WriteLine("P " + Roof.vecKraj[n, i].x + "," + Roof.vecKraj[n, i].y + "," + Roof.vecKraj[n, i].z);

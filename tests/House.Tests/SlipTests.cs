@@ -20,7 +20,9 @@ public class SlipTests
         Main.numElement = 3;
         Main.aElementFloor[1] = 1; Main.aElementType[1] = 100; Main.aVecElement[1] = new Vector3(1, 1.5f, 0); Main.aVecElementScale[1] = new Vector3(1.1f, 1.2f, 0.475f);
         Main.aElementFloor[2] = 1; Main.aElementType[2] = 200; Main.aVecElement[2] = new Vector3(3, 1, 0); Main.aVecElementScale[2] = new Vector3(0.9f, 2, 0.475f);
+        Roof.numKrajPoint[1] = 1; Roof.vecKraj[1, 0] = new Vector3(-0.2f, 2.7f, -0.2f);
         SaveLoad.SaveData();
+        Assert.Contains("fRKrj\nP -0.2,2.7,-0.2", File.ReadAllText("data11.hbr"));
         Host.Start("Work");
         SaveLoad.LoadData();
         Assert.Equal(4, Main.num);
