@@ -233,8 +233,8 @@ public class Calculate : MonoBehaviour {
 
 
       // totalFundWork includes waterproofing, while totalFund includes concrete but not
-      // waterproofing; both later go into the overall totals, so wall and pillar pouring and
-      // digging are counted in materials and in work.
+      // waterproofing; the report shows totalFund, but only its concrete enters the total
+      // materials, the work entering the total work.
       totalFundWork = totalFundWorkKotlovan + totalFundWorkWall + totalFundWorkPillar + totalFundGidroizolyatsiya;
 
       totalFund = totalFundBeton + totalFundWorkPillar + totalFundWorkWall + totalFundWorkKotlovan;
@@ -370,13 +370,12 @@ public class Calculate : MonoBehaviour {
 
 
         aTotalPlateWork[i] = Price.montazhPlitKran + aNPlate[i] * Price.montazhPlit;
-        // Screed area adds every plate on levels 0 and 1 regardless of the floor i being
-        // processed, so every floor gets the same area.
+        // Screed area of floor i adds every plate on levels i-1 and i.
         for (int j = 1; j < Main.numPlate; j++) {
-          if (Main.aPlateFloor[j] == 0) {
+          if (Main.aPlateFloor[j] == i - 1) {
             sCementnayaStyazhka[i] = sCementnayaStyazhka[i] + Main.aVecPlateScale[j].x * Main.aVecPlateScale[j].z;
           }
-          if (Main.aPlateFloor[j] == 1) {
+          if (Main.aPlateFloor[j] == i) {
             sCementnayaStyazhka[i] = sCementnayaStyazhka[i] + Main.aVecPlateScale[j].x * Main.aVecPlateScale[j].z;
           }
         }
@@ -388,14 +387,13 @@ public class Calculate : MonoBehaviour {
       totalRoofWork = Roof.roofArea * Price.krovelnyeRaboty;
       totalRoof = totalRoofMaterial + totalRoofWork;
       print("totalRoofMaterial " + totalRoofMaterial);
-      // Only floors 1..numFloorMax are summed; level 0 plate work is shown in the report but is
-      // not part of totalWork.
+      // Floors 1..numFloorMax are summed; level 0 plate work is added with the foundation.
       for (int i = 1; i <= Main.numFloorMax; i++) {
         totalMaterial = totalMaterial + totalWallMaterial[i] + totalPenobetonMaterial[i] + totalWallInnerMaterial[i] + totalWallInsulatorMaterial[i] + totalWallOuterMaterial[i] + aTotalPlateMaterial[i];
         totalWork = totalWork + totalWallWork[i] + totalPenobetonWork[i] + aTotalPlateWork[i]+totalCementnayaStyazhka[i];
       }
-      totalMaterial = totalMaterial + totalFund + totalRoofMaterial;
-      totalWork = totalWork + totalFundWork + totalRoofWork;
+      totalMaterial = totalMaterial + totalFundBeton + totalRoofMaterial;
+      totalWork = totalWork + totalFundWork + totalRoofWork + aTotalPlateWork[0];
 
       // The report is rebuilt from scratch each run and shows only floor 1 in detail.
       Result = "-ФУНДАМЕНТ- Цена работы заливки 1м3:" + Price.zalivkaFundamenta;

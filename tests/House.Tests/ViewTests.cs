@@ -29,6 +29,32 @@ public class ViewTests
             + Calculate.totalFundGidroizolyatsiya, Calculate.totalFundWork);
     }
 
+    static void Calculation() { MenuTests.Press("Расчет"); for (int i = 0; i < 300 && Main.fCalc; i++) Host.Frames(1); }
+
+    [Fact]
+    public void TwoFloorsTotalsCountEachFloorsScreedAndEveryCostOnce()
+    {
+        MenuTests.StartHouse();
+        MenuTests.Press("+ Этажи");
+        // лишняя плита 10 x 1 м на уровне 2
+        BlockTests.Edit();
+        MenuTests.Press("2");
+        MenuTests.Press("Плита");
+        RoofTests.Aim(new Vector3(9, 0, 3));
+        Host.Down(0);
+        Host.Frames(2);
+        Host.Up(0);
+        MenuTests.Press("Мастер");
+        Calculation();
+        // стяжка этажа i по плитам уровней i-1 и i, по 6 полос 10 x 1 м; бетон - в материалах, копка и заливка
+        // ленточного 10 x 6 м 0.4 x 2.1 м - в работах, кран на плиты уровней 0, 1 и 2
+        Assert.Equal((120f, 130f), (Calculate.sCementnayaStyazhka[1], Calculate.sCementnayaStyazhka[2]));
+        float v = 2 * (10 + 6) * 0.4f * 2.1f, bricks = Calculate.aNWallMaterial[1] + Calculate.aNWallMaterial[2];
+        Assert.Equal(v * Price.fundamentBeton[1] + Roof.roofArea * Price.roof[1] + bricks * Price.wall[1], Calculate.totalMaterial, 2f);
+        Assert.Equal(v * (Price.kotlovanVykopatVruchnuu + Price.zalivkaFundamenta) + Roof.roofArea * Price.krovelnyeRaboty + 3 * Price.montazhPlitKran
+            + 250 * Price.cementnayaStyazhka + bricks * 0.25f * 0.12f * 0.065f * Price.brickwork, Calculate.totalWork, 2f);
+    }
+
     static void LooksAt(Transform t, Vector3 centre)
     {
         Assert.True((t.TransformDirection(Vector3.forward) - (centre - t.position).normalized).magnitude < 0.01f);
