@@ -114,6 +114,7 @@ public class Calculate : MonoBehaviour {
     if (Main.fCalc && Main.fPriceReadComplete) {
       sFundGidroizolyatsiya = 0; 
       sFund = 0;
+      totalFundGidroizolyatsiya = 0;
       totalArmHaywire = 0;
       totalKarkasInsulationAll = 0;
       totalKarkasPlank = 0;
@@ -155,6 +156,8 @@ public class Calculate : MonoBehaviour {
         totalWallOuterWork[i] = 0;
         totalWallOuterMaterial[i] = 0;
         totalWallOuterV[i] = 0;
+        totalWallInsulatorWork[i] = 0;
+        totalWallInsulatorMaterial[i] = 0;
         totalPenobeton[i] = 0;
         totalPenobetonMaterial[i] = 0;
         totalPenobetonWork[i] = 0;
@@ -186,10 +189,9 @@ public class Calculate : MonoBehaviour {
 
       }
       if (Menu.typeFundament == 1) {//Ростверковый
-        // Pillar volume is count * pi * r^2 * (pillar height minus the strip height height[0]), so
-        // a pillar no taller than the strip adds zero or negative volume; e.g. 10 pillars of 0.3 m
-        // diameter and 2 m above a 0.5 m strip give about 1.06 m3.
-        vFundPillar = vFundPillar + Main.numFundPillarMax * Mathf.PI * Main.blockFundDiam / 2 * Main.blockFundDiam / 2 * (Main.blockFundPillarHeight - Main.height[0]); // подставляем ручной вариант;
+        // Pillar volume is count * pi * r^2 * pillar height; e.g. 10 pillars of 0.3 m diameter
+        // and 2 m give about 1.41 m3.
+        vFundPillar = vFundPillar + Main.numFundPillarMax * Mathf.PI * Main.blockFundDiam / 2 * Main.blockFundDiam / 2 * Main.blockFundPillarHeight; // подставляем ручной вариант;
       }
       totalFundWorkWall = (vFund) * Price.zalivkaFundamenta;
       totalFundWorkPillar = vFundPillar * Price.zalivkaFundamenta;
@@ -204,8 +206,8 @@ public class Calculate : MonoBehaviour {
       if (Menu.typeFundamentKotlovan == 1) {//Техникой
         totalFundWorkKotlovan = (vFund + vFundPillar) * Price.kotlovanVykopatMashinoy;
       }
-      // Waterproofing cost is only recalculated when enabled and for types 1 or 2, so otherwise
-      // totalFundGidroizolyatsiya keeps its last value and still enters totalFundWork.
+      // Waterproofing cost is only calculated when enabled and for types 1 or 2; otherwise it
+      // stays 0.
       if (Menu.typeFundamentGidroizolyatsiyaIs) {
         for (int i = 0; i < Main.num; i++) {
           sFund = sFund + aS2Fund[i];
@@ -246,6 +248,9 @@ public class Calculate : MonoBehaviour {
         for (int j = 1; j <= Main.num; j++) {
           if (Main.aBlockFloor[j] == i) {
             totalWallV[i] = totalWallV[i] + aVWall[j];
+            totalWallS[i] = totalWallS[i] + aSWall[j];
+            aSDoorWindow[i] = aSDoorWindow[i] + DoorWindowS(j);
+            aVDoorWindow[i] = aVDoorWindow[i] + DoorWindowS(j) * Main.aVecBlockScale[j].z;
 
             if (Main.aBlockType[j] < 20) {//дополнительные объемы для работ ЖБИ
               // Types below 20 are priced as brick: wall face area minus openings times wall
@@ -390,9 +395,9 @@ public class Calculate : MonoBehaviour {
       // Floors 1..numFloorMax are summed; level 0 plate work is added with the foundation.
       for (int i = 1; i <= Main.numFloorMax; i++) {
         totalMaterial = totalMaterial + totalWallMaterial[i] + totalPenobetonMaterial[i] + totalWallInnerMaterial[i] + totalWallInsulatorMaterial[i] + totalWallOuterMaterial[i] + aTotalPlateMaterial[i];
-        totalWork = totalWork + totalWallWork[i] + totalPenobetonWork[i] + aTotalPlateWork[i]+totalCementnayaStyazhka[i];
+        totalWork = totalWork + totalWallWork[i] + totalPenobetonWork[i] + aTotalPlateWork[i]+totalCementnayaStyazhka[i] + totalWallInnerWork[i] + totalWallOuterWork[i] + totalWallInsulatorWork[i];
       }
-      totalMaterial = totalMaterial + totalFundBeton + totalRoofMaterial;
+      totalMaterial = totalMaterial + totalFundBeton + totalRoofMaterial + totalKarkasPlankCost;
       totalWork = totalWork + totalFundWork + totalRoofWork + aTotalPlateWork[0];
 
       // The report is rebuilt from scratch each run and shows only floor 1 in detail.

@@ -31,6 +31,40 @@ public class ViewTests
 
     static void Calculation() { MenuTests.Press("Расчет"); for (int i = 0; i < 300 && Main.fCalc; i++) Host.Frames(1); }
 
+    static void WallMaterial(string name) { MenuTests.Press("Материал: " + Menu.sTypeWall); MenuTests.Press(name); Calculation(); }
+
+    [Fact]
+    public void ReportOfTheChoicesPricesEachPartOnce()
+    {
+        MenuTests.StartHouse();
+        MenuTests.Press("Фундамент");
+        MenuTests.Press("Ростверковый");
+        MenuTests.Press("Обмазочная");
+        Calculation();
+        MenuTests.Press("Без гидроизоляции");
+        MenuTests.Press("ЭТАЖ 1");
+        // дом 10 x 6 м: ленточный 0.4 x 2.1 м и 10 столбов d 0.4 м по 2 м; бетон М200, Профнастил,
+        // копка вручную, заливка; плиты: кран на уровень 0 и на 1 этаж; стяжка 1 этажа по плитам 0 и 1 уровня
+        float v = 2 * (10 + 6) * 0.4f * 2.1f + 10 * Mathf.PI * 0.2f * 0.2f * 2;
+        float material = v * Price.fundamentBeton[1] + Roof.roofArea * Price.roof[1];
+        float work = v * (Price.kotlovanVykopatVruchnuu + Price.zalivkaFundamenta) + Roof.roofArea * Price.krovelnyeRaboty
+            + 2 * Price.montazhPlitKran + 2 * 60 * Price.cementnayaStyazhka;
+        // стены 1 этажа 78 м2 без 5 окон 1.1 x 1.2 и двери 0.9 x 2; Кирпич с облицовкой: 1 + 0.5 кирпича (грань со швом
+        // 0.075 x 0.13 м, округляется по стене) и утеплитель, работы по объему кирпича 0.25 x 0.12 x 0.065 м
+        float wall = 2 * (10 + 6) * 2.7f - 5 * 1.1f * 1.2f - 0.9f * 2;
+        WallMaterial("Кирпич с облицовкой");
+        Assert.Equal(work + (1.5f * wall / (0.075f * 0.13f) + wall) * 0.25f * 0.12f * 0.065f * Price.brickwork, Calculate.totalWork, 100f);
+        // Шлакоблок: 1.5 блока (Convert дает 2) 0.4 x 0.2 x 0.2 м
+        float n = 2 * Mathf.Round(wall / (0.4f * 0.2f));
+        WallMaterial("Шлакоблок");
+        Assert.Contains("количество: " + n + " ", Calculate.Result);
+        Assert.Equal(material + n * Price.wall[20], Calculate.totalMaterial, 2f);
+        Assert.Equal(work + n * 0.4f * 0.2f * 0.2f * Price.brickwork, Calculate.totalWork, 2f);
+        // доски 100 x 50 мм на каждые 0.7 м стены
+        WallMaterial("Каркас");
+        Assert.Equal(material + Mathf.Round(2 * (10 + 6) / 0.7f * 2.7f * 0.1f * 0.05f * Price.doska100x50), Calculate.totalMaterial, 2f);
+    }
+
     [Fact]
     public void TwoFloorsTotalsCountEachFloorsScreedAndEveryCostOnce()
     {
