@@ -92,6 +92,9 @@ public class Menu : MonoBehaviour {
 				for (int w=1;w<=4;w++){
 					Main.aNumWindow[1,w]=System.Math.Max(0,Main.aNumWindow[1,w]+PlusMinus("Окна "+aSWallSide[w],""+Main.aNumWindow[1,w]));
 					Main.aNumDoor[1,w]=System.Math.Max(0,Main.aNumDoor[1,w]+PlusMinus("Двери "+aSWallSide[w],""+Main.aNumDoor[1,w]));
+					// the built counts come down with the master's, so a later + lays the opening again
+					Main.aNumWindowPrev[1,w]=System.Math.Min(Main.aNumWindowPrev[1,w],Main.aNumWindow[1,w]);
+					Main.aNumDoorPrev[1,w]=System.Math.Min(Main.aNumDoorPrev[1,w],Main.aNumDoor[1,w]);
 				}
 			break;
 		case 10:

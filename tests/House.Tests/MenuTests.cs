@@ -81,6 +81,20 @@ public class MenuTests
     }
 
     [Fact]
+    public void WindowRemovedAndAddedAgainIsLaidAtItsPlace()
+    {
+        StartHouse();
+        Press("ЭТАЖ 1");
+        // the right wall's second window, slot 5
+        Vector3 second = Host.Find("Window5").transform.position;
+        Press("- Окна справа");
+        Assert.Null(Host.Find("Window5"));
+        Press("+ Окна справа");
+        Assert.Equal(2, Main.aNumWindow[1, 4]);
+        BlockTests.Near(second, Host.Find("Window7").transform.position);
+    }
+
+    [Fact]
     public void CalculationShownUntilClosed()
     {
         StartHouse();
