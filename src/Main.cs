@@ -946,8 +946,8 @@ public class Main : MonoBehaviour
             // typeWall is reset to 0 after the doors, so a later left click matches neither the
             // element nor the plate branch until a menu sets it again.
             Menu.typeWall = 0;
-            fCreateRoof = true;
         }
+        fCreateRoof = fSiteRoof;
         
         //  plate  
         if (fSitePlate)

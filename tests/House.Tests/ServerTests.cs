@@ -105,12 +105,14 @@ public class ServerTests
     [Fact]
     public void SiteDataDecidesWhatTheHouseGets()
     {
-        using HttpListener server = StartServer(out _, "www-nofund-example", "wall=1\nwindow=1\ndoor=1\nplate=1\nroof=1\n");
+        using HttpListener server = StartServer(out _, "www-nofund-example", "wall=1\nwindow=1\nplate=1\nroof=1\n");
         Host.Start("wwww", "www.nofund.example");
         Host.Frames(300);
         Assert.True(Main.fSiteReadDataComplete && Main.fSiteWall && !Main.fSiteFundament);
         Assert.Equal(4, Blocks().Count);
         Assert.DoesNotContain(Blocks(), b => b.layer == Main.layerFundament);
+        // the roof follows the site's roof, not its doors
+        Assert.Equal(4, Roof.numKrajPoint[1]);
 
         // сайт, которого сервер не знает, получает все части (data/site.txt)
         Host.Start("wwww", "www.other.example");
