@@ -51,6 +51,7 @@ public class Help : MonoBehaviour {
 	void OnGUI () {
 		// Nothing is drawn while Main.fHelp is off or the logo countdown is still running.
 		if ((Main.fHelp) && (Menu.cntBeginLogo<=0)){
+			if (numHelp!=6) numButEdit=Menu.numButEdit;
 			switch (numHelp){
 			case 0:
 				// Centres the card in the space right of and below the master menu, e.g. width
@@ -118,8 +119,8 @@ public class Help : MonoBehaviour {
 				DrawOk(left,top);					
 				break;
 			case 6:
-				// A rise in Menu.numButEdit means the user pressed Edit, so the tour moves on by
-				// itself.
+				// A rise in Menu.numButEdit means the user pressed Edit while this step was shown
+				// (the other steps keep the counter level), so the tour moves on by itself.
 				if (numButEdit<Menu.numButEdit) {
 					numButEdit=Menu.numButEdit;
 					numHelp++;

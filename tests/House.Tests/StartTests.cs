@@ -89,6 +89,9 @@ public class StartTests
     {
         Host.Start("wwww");
         Host.Frames(5);
+        // an edit before step 6 does not count for it
+        Assert.True(Host.Press("Редактировать"));
+        Assert.True(Host.Press("Мастер"));
         for (int i = 0; i < 6; i++) Assert.True(Host.Press("Далее"));
         Assert.Equal(6, Help.numHelp);
         Assert.True(Host.Press("Назад"));
