@@ -58,7 +58,8 @@ public class Roof : MonoBehaviour
 			StartCoroutine(CreateRoof());
 		}
 
-		// правка: точка, взятая мышью (Camera1.nameBlock), идет за курсором по фону кровли
+		// правка: точка, взятая мышью (Camera1.nameBlock), идет за курсором: точка свеса - по фону
+		// кровли, точка конька - по плоскости на своей высоте
 		if (fMovePoint && Main.numFloor == 10 && Main.operation == "mod")
 		{
 			string s = Camera1.nameBlock;
@@ -74,6 +75,8 @@ public class Roof : MonoBehaviour
 			if (fMoveKonek)
 			{
 				int i = System.Convert.ToInt32(s.Substring(5));
+				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+				p = ray.GetPoint((vecKonek[numRoof, i].y - ray.origin.y) / ray.direction.y);
 				vecKonek[numRoof, i] = new Vector3(p.x, vecKonek[numRoof, i].y, p.z);
 				aKonek[i].transform.position = vecKonek[numRoof, i];
 			}
@@ -162,7 +165,7 @@ public class Roof : MonoBehaviour
 
 	float Face(Vector3 a, Vector3 b, Vector3 c)
 	{
-		if (Vector3.Cross(b - a, c - a).y == 0) return 0;
+		if (Mathf.Abs(Vector3.Cross(b - a, c - a).y) < 0.001f) return 0;
 		return new Calculate().AreaOfTriangle(a, b, c);
 	}
 }

@@ -85,6 +85,26 @@ public class RoofTests
     }
 
     [Fact]
+    public void RidgePointDraggedIn3DFollowsTheCursorAtItsHeight()
+    {
+        StartHouse();
+        Press("Редактировать");
+        Press("Крыша");
+        Press("Править");
+        float area = Roof.roofArea;
+        Aim(Roof.vecKonek[1, 1]);
+        Assert.Equal("Konek1", Camera1.nameBlock);
+        Host.Down(0);
+        Aim(new Vector3(4, 5.7f, 10.2f));
+        Assert.True(Roof.fMoveKonek);
+        Host.Up(0);
+        Near(new Vector3(4, 5.7f, 10.2f), Roof.vecKonek[1, 1]);
+        Near(Roof.vecKonek[1, 1], Host.Find("Konek1").transform.position);
+        // the slopes grow a little; the back gable (9.6 m²), still upright, stays a wall
+        Assert.InRange(Roof.roofArea, area, area + 1);
+    }
+
+    [Fact]
     public void WallStretchedByItsEnd()
     {
         StartHouse();
