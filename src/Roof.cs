@@ -49,7 +49,8 @@ public class Roof : MonoBehaviour
 
 	void Update()
 	{
-		// строится по сигналу Main.CreateHome, а в мастере - заново при смене размеров дома
+		// строится по сигналу Main.CreateHome и после загрузки проекта (ServerData), а в мастере -
+		// заново при смене размеров дома
 		if (!fBuild && (Main.fCreateRoof || Menu.sMenutype == "menuMaster" && numKonekPoint[numRoof] > 0 &&
 			(houseLenght != Main.houseLenght || houseWidth != Main.houseWidth || numFloorMax != Main.numFloorMax ||
 			 roofHeight != Main.aRoofHeight[numRoof] || roofDown != Main.roofDown)))
@@ -105,12 +106,16 @@ public class Roof : MonoBehaviour
 		for (int i = 1; i <= numFloorMax; i++) h += Main.height[i];
 		float d = roofDown;
 
-		vecKraj[numRoof, 0] = new Vector3(-d, h, -d);
-		vecKraj[numRoof, 1] = new Vector3(houseWidth + d, h, -d);
-		vecKraj[numRoof, 2] = new Vector3(houseWidth + d, h, houseLenght + d);
-		vecKraj[numRoof, 3] = new Vector3(-d, h, houseLenght + d);
-		vecKonek[numRoof, 0] = new Vector3(houseWidth / 2, h + roofHeight, -d);
-		vecKonek[numRoof, 1] = new Vector3(houseWidth / 2, h + roofHeight, houseLenght + d);
+		// при загрузке проекта точки уже прочитаны (ServerData.LoadHBData)
+		if (!Main.fLoad)
+		{
+			vecKraj[numRoof, 0] = new Vector3(-d, h, -d);
+			vecKraj[numRoof, 1] = new Vector3(houseWidth + d, h, -d);
+			vecKraj[numRoof, 2] = new Vector3(houseWidth + d, h, houseLenght + d);
+			vecKraj[numRoof, 3] = new Vector3(-d, h, houseLenght + d);
+			vecKonek[numRoof, 0] = new Vector3(houseWidth / 2, h + roofHeight, -d);
+			vecKonek[numRoof, 1] = new Vector3(houseWidth / 2, h + roofHeight, houseLenght + d);
+		}
 		for (int i = 0; i < 4; i++)
 		{
 			aPointNearLess[i] = (i + 3) % 4;
@@ -118,7 +123,7 @@ public class Roof : MonoBehaviour
 			aPointNearKonek[i] = i / 2;
 		}
 
-		gFon.transform.position = new Vector3(houseWidth / 2, h - 0.005f, houseLenght / 2);
+		gFon.transform.position = new Vector3(houseWidth / 2, vecKraj[numRoof, 0].y - 0.005f, houseLenght / 2);
 		numKonekPoint[numRoof] = 2;
 		for (int i = 0; i < 2; i++)
 			aKonek[i] = Point("Konek" + i, vecKonek[numRoof, i]);

@@ -162,6 +162,8 @@ public class ServerData : MonoBehaviour
         Main.num++;
         Main.numElement++;
         Main.numPlate++;
+        //  кровля строится заново из прочитанных точек (Roof.CreateRoof, пока идет Main.fLoad)
+        Main.fCreateRoof = Roof.numKrajPoint[Roof.numRoof] > 0;
         Main.fLoadData = true;
     }
 

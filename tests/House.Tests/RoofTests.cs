@@ -105,6 +105,34 @@ public class RoofTests
     }
 
     [Fact]
+    public void LoadedProjectRebuildsItsRoof()
+    {
+        StartHouse();
+        Press("Редактировать");
+        Press("Крыша");
+        Press("Править");
+        Vector3 kraj = Roof.vecKraj[1, 2], moved = new Vector3(7.2f, 2.7f, 11.2f);
+        Aim(kraj);
+        Host.Down(0);
+        Aim(moved);
+        Host.Up(0);
+        float area = Roof.roofArea;
+        Main.fileName = "крыша";
+        Press("Сохранить");
+        // the eave point back at the house's corner, then the saved project loaded
+        Aim(moved);
+        Host.Down(0);
+        Aim(kraj);
+        Host.Up(0);
+        Assert.True(Roof.roofArea < area - 1);
+        Press("Открыть");
+        Press("Загрузить");
+        Until(() => Main.fLoadData && !Main.fLoad);
+        Near(moved, Host.Find("Kraj2").transform.position);
+        Assert.Equal(area, Roof.roofArea, 2);
+    }
+
+    [Fact]
     public void WallStretchedByItsEnd()
     {
         StartHouse();
