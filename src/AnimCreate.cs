@@ -210,7 +210,7 @@ public class AnimCreate : MonoBehaviour
                         if (numWallForDoorWindow [j] == i) {			// Если нашли линию с дверью или окном, то ...
 
                             //	Проверка - можно ли на этой высоте укладывать кирпичи
-                            if (z > vecElementBorder [j].x  &&  z < vecElementBorder [j].y  &&  y > vecElementBorder [j].w  &&  y < vecElementBorder [j].z) 
+                            if (z - vecShBlock.z/2 - deltaAbs > vecElementBorder [j].x  &&  z - vecShBlock.z/2 - deltaAbs < vecElementBorder [j].y  &&  y > vecElementBorder [j].w  &&  y < vecElementBorder [j].z) 
                             {
                                 print ("R:" + z + " left:" + vecElementBorder [j].x + " right:" + vecElementBorder [j].y + "-----------------------------------------____----");
                                 fCreate = false;				// запретить создание кладки
@@ -220,8 +220,8 @@ public class AnimCreate : MonoBehaviour
 
                             print("1: "+qwrty+"2: "+qwrty1);
                             //	Если для данного блока в кладке отверстия достаточно, чтобы произвести операции - перейти
-                            if (z + deltaAbs > vecElementBorder [j].x - vecShBlock.x/2f  
-                            && z + deltaAbs < vecElementBorder [j].y + vecShBlock.x/2f  
+                            if (z - vecShBlock.z/2 - deltaAbs > vecElementBorder [j].x - vecShBlock.x/2f  
+                            && z - vecShBlock.z/2 - deltaAbs < vecElementBorder [j].y + vecShBlock.x/2f  
                             &&  y > vecElementBorder [j].w  &&  y < vecElementBorder [j].z) 
                             {
                                 float xm = vecElementBorder [j].x - vecShBlock.x/2f;
@@ -235,9 +235,9 @@ public class AnimCreate : MonoBehaviour
                                 float qwerY = vecElementBorder [j].y + vecShBlock.x/2f;
 
                                 //	Если будем укладывать кирпич пограничный для dw с меньшим x, посчитать длину укладываемого усеченного кирпича 
-                                if (z + delta > vecElementBorder [j].x - vecShBlock.x/2 && z + delta < vecElementBorder [j].x + vecShBlock.x/2) {
+                                if (z - vecShBlock.z/2 - deltaAbs > vecElementBorder [j].x - vecShBlock.x/2 && z - vecShBlock.z/2 - deltaAbs < vecElementBorder [j].x + vecShBlock.x/2) {
                                     xBase = vecElementBorder [j].x - vecShBlock.x/2;					// координата центра левого блока
-                                avrg = (xBase + (z + delta)) / 2f;									// координата середины отрезка d - x 
+                                avrg = (xBase + (z - vecShBlock.z/2 - deltaAbs)) / 2f;									// координата середины отрезка d - x 
                                     shBlockLength = (vecElementBorder [j].x - avrg) * 2f;				// длина укладываемого кирпича
                                     // Rounding to two decimals keeps trimmed lengths like 0.19999
                                     // as 0.2.
@@ -246,9 +246,9 @@ public class AnimCreate : MonoBehaviour
                                 }
 
                                 //	Если будем укладывать кирпич пограничный для dw с бОльшим x, посчитать длину укладываемого усеченного кирпича 
-                                if (z + deltaAbs > vecElementBorder [j].y - vecShBlock.x/2 && z + deltaAbs < vecElementBorder [j].y + vecShBlock.x/2) {
+                                if (z - vecShBlock.z/2 - deltaAbs > vecElementBorder [j].y - vecShBlock.x/2 && z - vecShBlock.z/2 - deltaAbs < vecElementBorder [j].y + vecShBlock.x/2) {
                                     xBase = vecElementBorder [j].y + vecShBlock.x/2;					// координата центра правого блока
-                                    avrg = (xBase + (z + delta)) / 2;									// координата середины отрезка
+                                    avrg = (xBase + (z - vecShBlock.z/2 - deltaAbs)) / 2;									// координата середины отрезка
                                     shBlockLength = (avrg - vecElementBorder [j].y) * 2f;				// длина укладываемого кирпича
                                     shBlockLength = Mathf.Round (shBlockLength * 100f) / 100f;			// округлить длину кирпича до 2 знаков после запятой
                                     fCreate = true;														// разрешить создание
@@ -264,7 +264,7 @@ public class AnimCreate : MonoBehaviour
                     if (fCreate) {
                         // xSmall stays zero when no edge brick matched, because avrg and xBase
                         // both remain zero.
-                        float xSmall = avrg - xBase;									// В ближайшем окне или двери найден необходимый shBlockLength =  xSmall (delta - полублок сдвига налево)
+                        float xSmall = (avrg - xBase) / vecShBlock.x;									// В ближайшем окне или двери найден необходимый shBlockLength =  xSmall (delta - полублок сдвига налево)
                         if (xSmall != 0)
                             print ("xSmall:" + xSmall);
                         // Positions are in brick units (delta + index + xSmall) times brick length

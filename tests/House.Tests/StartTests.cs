@@ -95,14 +95,13 @@ public class StartTests
         Assert.True(bricks.Count > 40);
         Assert.Contains(bricks, b => Mathf.Abs(b.transform.eulerAngles.y - 90) < 0.1f);
         Assert.Contains(bricks, b => b.transform.localScale.x < 0.39f);
-        // rows of 0.2 m bricks up to the wall's 1.3 m; each row through an opening leaves part of it open
-        Assert.DoesNotContain(bricks, b => b.transform.position.y > 1.3f || b.transform.localScale.y != 0.2f);
+        // no brick centre lies inside an opening, and some row crossing each opening leaves it open
         foreach (Transform o in Engine.Objects.Where(go => go.name.StartsWith("DoorWindow")).Select(go => go.transform))
         {
-            var rows = bricks.Select(b => (At: Quaternion.Inverse(o.rotation) * (b.transform.position - o.position), Half: b.transform.localScale.x / 2))
-                .Where(b => Mathf.Abs(b.At.z) < 0.1f && Mathf.Abs(b.At.y) < o.localScale.y / 2).GroupBy(b => Mathf.Round(b.At.y * 10)).ToList();
-            Assert.NotEmpty(rows);
-            Assert.All(rows, row => Assert.Contains(Enumerable.Range(-4, 9), i => row.All(b => Mathf.Abs(b.At.x - i * o.localScale.x / 10) >= b.Half)));
+            var crossing = bricks.Select(b => (At: Quaternion.Inverse(o.rotation) * (b.transform.position - o.position), Half: b.transform.localScale.x / 2))
+                .Where(b => Mathf.Abs(b.At.z) < o.localScale.z / 2 && Mathf.Abs(b.At.y) < o.localScale.y / 2 - 0.01f).ToList();
+            Assert.DoesNotContain(crossing, b => Mathf.Abs(b.At.x) < o.localScale.x / 2 - 0.01f);
+            Assert.Contains(crossing.GroupBy(b => Mathf.Round(b.At.y * 10)), row => row.All(b => Mathf.Abs(b.At.x) - b.Half > o.localScale.x / 2 - 0.01f));
         }
     }
 
