@@ -46,6 +46,9 @@ public class Block : MonoBehaviour
 			// стена указателя; первый блок из Main.Start (указатель еще пуст) остается где создан
 			if(Pointer.vecScale!=Vector3.zero)
 			Set(Pointer.vecPosition,Pointer.vecScale,Pointer.vecRotation);
+			// рисование закрыто: следующее нажатие начинает новую стену, отпускание без нее - ничего
+			Main.fLMBEnd=false;
+			Pointer.vecScale=Vector3.zero;
 		}
 		if(!Main.fLoad) Main.aBlockType[num]=Menu.typeWallOnly;
 		

@@ -555,9 +555,9 @@ public class Camera1 : MonoBehaviour
       // нажата левая кнопка мыши
       if (Input.GetKeyDown(KeyCode.Mouse0))
       {
-        // A new add starts only when no drag, slab, help or wall-choice menu is active and the
-        // cursor is inside the 3D view, below the top menu and right of the left border.
-        if (Main.operation == "add" && Main.fLMB == false && Main.fLMBEnd == false &&
+        // A new add starts only in the work menu when no drag, slab, help or wall-choice menu is active
+        // and the cursor is inside the 3D view, below the top menu and right of the left border.
+        if (Menu.sMenutype == "menuWork" && Main.operation == "add" && Main.fLMB == false && Main.fLMBEnd == false &&
             Main.fPlate == false && Main.fHelp == false && Menu.mWallBrickChoice == 0 && Menu.mWallChoice == 0) // Контекст добавления
         {
           if (Input.mousePosition.x > mouseBorderLeft)

@@ -98,6 +98,46 @@ public class BlockTests
     }
 
     [Fact]
+    public void WallsAreDrawnOneAfterAnother()
+    {
+        StartHouse();
+        Assert.True(Host.Press("Расчет"));
+        for (int i = 0; i < 300 && Main.fCalc; i++) Host.Frames(1);
+        // Закрыть расчет is drawn over the house: its click starts no drag, so Окно on the bare ground makes nothing
+        Assert.True(Host.Press("Закрыть расчет"));
+        Edit();
+        Assert.True(Host.Press("Окно"));
+        Host.Mouse(1200, 100);
+        Host.Frames(2);
+        Host.Down(0);
+        Host.Up(0);
+        Assert.True(Host.Press("Стена"));
+        // 3D: aimed at the point; plan: screen right is +z, screen up is -x, 36 pixels a metre around (3, 5)
+        void To(Vector3 p) { if (Main.f3D) RoofTests.Aim(p); else { Host.Mouse(715 + (p.z - 5) * 36, 360 + (3 - p.x) * 36); Host.Frames(2); } }
+        void Draw(Vector3 from, Vector3 to) { To(from); Host.Down(0); To(to); Host.Up(0); Host.Frames(3); }
+        // 3D, floor 1: out from the front wall's face
+        Draw(new Vector3(1.5f, 1.35f, -0.19f), new Vector3(1.5f, 0, -2));
+        Draw(new Vector3(4.5f, 1.35f, -0.19f), new Vector3(4.5f, 0, -3));
+        Assert.True(Host.Press("2D"));
+        Host.Frames(5);
+        Draw(new Vector3(-4, 0, 2), new Vector3(-4, 0, 6));
+        Draw(new Vector3(-6, 0, 2), new Vector3(-6, 0, 4));
+        Assert.True(Host.Press("2"));
+        Draw(new Vector3(-4, 0, 2), new Vector3(-4, 0, 5));
+        Assert.True(Host.Press("3D"));
+        Host.Frames(3);
+        Assert.Equal((13, 7), (Main.num, Main.numElement));
+        Vector3[] at = { new Vector3(1.5f, 1.35f, -1.1f), new Vector3(4.5f, 1.35f, -1.6f), new Vector3(-4, 1.35f, 4), new Vector3(-6, 1.35f, 3), new Vector3(-4, 4.05f, 3.5f) };
+        float[] lenght = { 1.8f, 2.8f, 4, 2, 3 };
+        for (int i = 0; i < 5; i++)
+        {
+            Near(at[i], Host.Find("Block" + (8 + i)).transform.position);
+            Near(new Vector3(lenght[i], 2.7f, 0.375f), Main.aVecBlockScale[8 + i]);
+            Assert.Equal(i < 4 ? 1 : 2, Main.aBlockFloor[8 + i]);
+        }
+    }
+
+    [Fact]
     public void WindowIsClickedOntoAWall()
     {
         StartHouse();
