@@ -46,12 +46,13 @@ public class Plate : MonoBehaviour
 			Main.aPlateFloor[num]=floor;
 		}
 		
-		// Storeys above 2 keep whatever layer the object already has.
+		// Storeys above 3 keep whatever layer the object already has.
 		switch(floor)
 		{
 		case 0: gameObject.layer=Main.layerPlateM1;  break;
 		case 1: gameObject.layer=Main.layerFloor2;   break;
 		case 2: gameObject.layer=Main.layerFloor3;   break;
+		case 3: gameObject.layer=Main.layerFloor4;   break;
 		}
 		
 		float lenght=Vector3.Distance(transform.position, Vector3.zero);

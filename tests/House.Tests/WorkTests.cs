@@ -21,11 +21,12 @@ public class WorkTests
         Assert.False(Camera1.fModMoveEnable);
     }
 
-    // Floor 1, work menu, Плита, Добавить: a plate laid on the ground at p; returns its name.
-    static string Lay(Vector3 p)
+    // A level of the work menu (floor 1 unless given), Плита, Добавить: a plate laid on the ground at p; returns its name.
+    static string Lay(Vector3 p, string level = "1")
     {
         BlockTests.StartHouse();
         BlockTests.Edit();
+        Press(level);
         Press("Плита");
         Press("Добавить");
         RoofTests.Aim(p);
@@ -36,7 +37,7 @@ public class WorkTests
     [Fact]
     public void PlateIsLaidRotatedAndDeleted()
     {
-        string name = Lay(new Vector3(9.03f, 0, 2.98f));
+        string name = Lay(new Vector3(9.03f, 0, 2.98f), "3");
         // the master's strips fill slots 1-12 (floors 0 and 1); the click takes slot 13
         Assert.Equal(("Plate13", 14), (name, Main.numPlate));
         GameObject plate = Host.Find(name);
@@ -44,7 +45,7 @@ public class WorkTests
         BlockTests.Near(new Vector3(10, 0.22f, 1), plate.transform.localScale);
         BlockTests.Near(new Vector3(9, 0, 3), Main.aVecPlate[13]);
         BlockTests.Near(new Vector3(Main.houseLenght, Main.plateThickness, Main.plateWidth), Main.aVecPlateScale[13]);
-        Assert.Equal((1, Main.layerFloor2), (Main.aPlateFloor[13], plate.layer));
+        Assert.Equal((3, Main.layerFloor4), (Main.aPlateFloor[13], plate.layer));
         // Править, Поворот: a click turns it a quarter about Y
         Press("Править");
         Press("Поворот");
