@@ -13,7 +13,7 @@ public class Block : MonoBehaviour
 	
 	private int num;
 	private int floor;
-	private int side;			// 0 - стена не мастера (нарисована, загружена, FundGen)
+	private int side;			// 0 - стена не мастера (нарисована, загружена, FundGen) или сдвинута рукой
 	
 	private void Start ()
 	{
@@ -90,6 +90,7 @@ public class Block : MonoBehaviour
 			
 			if(Main.nameModify==name && Camera1.fModMoveEnable)
 			{
+				side=0;
 				Vector3 p=new Vector3(Camera1.vecPoint.x,transform.position.y,Camera1.vecPoint.z);
 				if(Main.typeCursor=="Kraj")
 				{

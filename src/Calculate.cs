@@ -224,7 +224,7 @@ public class Calculate : MonoBehaviour {
       // 1.
       int num1 = 1;
       for (int i = num1; i < Main.numPlate; i++) {
-        if (Main.aPlateFloor[i] == 0) {
+        if (Main.aPlateFloor[i] == 0 && Main.aVecPlateScale[i] != Vector3.zero) {
           aNPlate[0]++;
         }
       }
@@ -362,7 +362,7 @@ public class Calculate : MonoBehaviour {
           totalKarkasWorkAll = totalKarkasWorkAll + totalKarkasWork[i];
         }
         for (int j = 1; j < Main.numPlate; j++) {
-          if (Main.aPlateFloor[j] == i)
+          if (Main.aPlateFloor[j] == i && Main.aVecPlateScale[j] != Vector3.zero)
             aNPlate[i]++;
         }
         print("aNWallMaterial" + i + ": " + aNWallMaterial[i] + " typeWall:" + Menu.typeWall);

@@ -69,11 +69,13 @@ public class Plate : MonoBehaviour
 		
 		name="Plate"+System.Convert.ToString(num);
 		
+		// the house size and storey 1 height the slab stands for; a change in the master menu resizes it
+		houseLenght=Main.houseLenght;
+		houseWidth=Main.houseWidth;			
+		height=Main.height[1];
 		if(Menu.sMenutype=="menuMaster" )
 		{
 			numMaster=Main.np;
-			houseLenght=Main.houseLenght;
-			houseWidth=Main.houseWidth;			
 			ResizePlate();
 		}
 		

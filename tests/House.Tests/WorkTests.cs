@@ -76,5 +76,14 @@ public class WorkTests
         Drag(new Vector3(4.5f, 1.35f, -0.19f), new Vector3(4, 0, -2));
         BlockTests.Near(new Vector3(4, 1.35f, -2), Main.aVecBlock[4]);
         BlockTests.Near(Main.aVecBlock[4], Host.Find("Block4").transform.position);
+        // the master menu keeps both where they were put
+        Press("Мастер");
+        BlockTests.Near(new Vector3(10.5f, 0, 1.5f), Host.Find(name).transform.position);
+        BlockTests.Near(new Vector3(4, 1.35f, -2), Host.Find("Block4").transform.position);
+        // a narrower house drops the master's sixth strip on floors 0 and 1: the count leaves it out
+        Press("- Ширина");
+        Press("Расчет");
+        for (int i = 0; i < 300 && Main.fCalc; i++) Host.Frames(1);
+        Assert.Equal(new[] { 5, 6 }, new[] { Calculate.aNPlate[0], Calculate.aNPlate[1] });
     }
 }
