@@ -84,6 +84,8 @@ public class Element : MonoBehaviour
 		if(Camera1.nameBlock==name && Main.operation=="del" && Input.GetKeyDown(KeyCode.Mouse0))
 			Remove();
 		
+		// проем уходит со своей стеной
+		if(Main.aVecBlockScale[parent]==Vector3.zero) Remove();
 		if(Main.fLoad && Main.fLoadDelete && !Main.fAddBuilding) Remove();
 	}
 	

@@ -186,12 +186,14 @@ public class BlockTests
         for (int i = 8; i < 12; i++) Assert.Null(Host.Find("Block" + i));
         Assert.Equal((Vector3.zero, 0f), (Main.aVecBlockScale[9], Calculate.aVWall[9]));
         Assert.DoesNotContain(Engine.Objects, g => g.layer == Main.layerDoorWindow2);
-        // work menu, Удалить, floor 1: a click removes the wall or the window under the cursor
+        // work menu, Удалить, floor 1: a click removes the wall with its openings, or the window under the cursor
         Edit();
         Assert.True(Host.Press("Удалить") && Host.Press("1") && Host.Press("Стена"));
         string wall = Click("Block");
         Assert.Null(Host.Find(wall));
         Assert.Equal((Vector3.zero, 0f), (Main.aVecBlockScale[Slot(wall)], Calculate.aVWall[Slot(wall)]));
+        Assert.Contains(Slot(wall), Main.aElementParent);
+        for (int e = 1; e < Main.numElement; e++) if (Main.aElementParent[e] == Slot(wall)) Assert.Equal(Vector3.zero, Main.aVecElementScale[e]);
         Assert.True(Host.Press("Окно"));
         string window = Click("Window");
         Assert.Null(Host.Find(window));
