@@ -355,6 +355,7 @@ public class Camera1 : MonoBehaviour
 			if (Main.operation == "add" && Main.f3D == false ) Snap();
 			mouseStat();
 		}
+		else if (Input.GetKeyUp(KeyCode.Mouse0)) mouseStat();
     }  //  RaycastFon
 
     /// <summary>
@@ -493,8 +494,9 @@ public class Camera1 : MonoBehaviour
 
     #region Mouse status
     /// <summary>
-    /// Handles left-button release and press for the current operation; it only runs from a raycast
-    /// that hit something, so clicks over empty space do nothing here.
+    /// Handles left-button release and press for the current operation; it runs from a raycast that
+    /// hit something, and for a release also from a background raycast that hit nothing, so a drag
+    /// released over the menu or empty space ends.
     /// </summary>
     void mouseStat()
     {

@@ -86,4 +86,14 @@ public class WorkTests
         for (int i = 0; i < 300 && Main.fCalc; i++) Host.Frames(1);
         Assert.Equal(new[] { 5, 6 }, new[] { Calculate.aNPlate[0], Calculate.aNPlate[1] });
     }
+
+    [Fact]
+    public void DragReleasedWhereTheRayMeetsNothingEnds()
+    {
+        BlockTests.StartHouse();
+        BlockTests.Edit();
+        Press("Править");
+        // released over the sky above the house
+        Drag(new Vector3(4.5f, 1.35f, -0.19f), new Vector3(3, 8, 5));
+    }
 }
