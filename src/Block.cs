@@ -13,7 +13,7 @@ public class Block : MonoBehaviour
 	
 	private int num;
 	private int floor;
-	private int side;			// 0 - стена не мастера (нарисована, загружена, FundGen)
+	private int side;			// 0 - стена не мастера (нарисована, загружена, FundGen) или сдвинута рукой
 	
 	private void Start ()
 	{
@@ -46,6 +46,9 @@ public class Block : MonoBehaviour
 			// стена указателя; первый блок из Main.Start (указатель еще пуст) остается где создан
 			if(Pointer.vecScale!=Vector3.zero)
 			Set(Pointer.vecPosition,Pointer.vecScale,Pointer.vecRotation);
+			// рисование закрыто: следующее нажатие начинает новую стену, отпускание без нее - ничего
+			Main.fLMBEnd=false;
+			Pointer.vecScale=Vector3.zero;
 		}
 		if(!Main.fLoad) Main.aBlockType[num]=Menu.typeWallOnly;
 		
@@ -87,6 +90,7 @@ public class Block : MonoBehaviour
 			
 			if(Main.nameModify==name && Camera1.fModMoveEnable)
 			{
+				side=0;
 				Vector3 p=new Vector3(Camera1.vecPoint.x,transform.position.y,Camera1.vecPoint.z);
 				if(Main.typeCursor=="Kraj")
 				{

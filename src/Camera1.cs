@@ -355,6 +355,7 @@ public class Camera1 : MonoBehaviour
 			if (Main.operation == "add" && Main.f3D == false ) Snap();
 			mouseStat();
 		}
+		else if (Input.GetKeyUp(KeyCode.Mouse0)) mouseStat();
     }  //  RaycastFon
 
     /// <summary>
@@ -493,8 +494,9 @@ public class Camera1 : MonoBehaviour
 
     #region Mouse status
     /// <summary>
-    /// Handles left-button release and press for the current operation; it only runs from a raycast
-    /// that hit something, so clicks over empty space do nothing here.
+    /// Handles left-button release and press for the current operation; it runs from a raycast that
+    /// hit something, and for a release also from a background raycast that hit nothing, so a drag
+    /// released over the menu or empty space ends.
     /// </summary>
     void mouseStat()
     {
@@ -555,9 +557,9 @@ public class Camera1 : MonoBehaviour
       // нажата левая кнопка мыши
       if (Input.GetKeyDown(KeyCode.Mouse0))
       {
-        // A new add starts only when no drag, slab, help or wall-choice menu is active and the
-        // cursor is inside the 3D view, below the top menu and right of the left border.
-        if (Main.operation == "add" && Main.fLMB == false && Main.fLMBEnd == false &&
+        // A new add starts only in the work menu when no drag, slab, help or wall-choice menu is active
+        // and the cursor is inside the 3D view, below the top menu and right of the left border.
+        if (Menu.sMenutype == "menuWork" && Main.operation == "add" && Main.fLMB == false && Main.fLMBEnd == false &&
             Main.fPlate == false && Main.fHelp == false && Menu.mWallBrickChoice == 0 && Menu.mWallChoice == 0) // Контекст добавления
         {
           if (Input.mousePosition.x > mouseBorderLeft)
