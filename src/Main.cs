@@ -415,7 +415,7 @@ public class Main : MonoBehaviour
 
 
         //  строит плиту перекрытия 
-        if (Input.GetKeyDown(KeyCode.Mouse0))
+        if (Input.GetKeyDown(KeyCode.Mouse0) && Menu.sMenutype == "menuWork")
         {
             // A click only places a window or door when the ray hit a block in add mode. The
             // element takes the rotation of the block that was hit.

@@ -98,12 +98,17 @@ public class MenuTests
     public void CalculationShownUntilClosed()
     {
         StartHouse();
+        // the master's openings leave Menu.typeWall on doors; a click over the house places none
+        Press("ЭТАЖ 1");
+        Press("+ Окна справа");
+        int elements = Main.numElement;
         Press("Расчет");
         for (int i = 0; i < 300 && Main.fCalc; i++) Host.Frames(1);
         Host.Frames(1);
         Assert.Contains(Host.Screen(), d => d.Text.StartsWith("-ФУНДАМЕНТ-") && d.Text.Contains("Общая стоимость"));
         Press("Закрыть расчет");
         Assert.DoesNotContain(Host.Screen(), d => d.Text.StartsWith("-ФУНДАМЕНТ-"));
+        Assert.Equal(elements, Main.numElement);
     }
 
     [Fact]
