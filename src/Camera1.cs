@@ -540,7 +540,6 @@ public class Camera1 : MonoBehaviour
             Main.parent = "-";
           }
           Main.fMouseDoorWindows = false;
-          Main.fLMBMod = false;
         }
         else // Для всех остальных происходит убираем якорь отвечающий за перестановку
         {
@@ -548,6 +547,7 @@ public class Camera1 : MonoBehaviour
         }
         // Начало дома
         Main.fLMB = false;
+        Main.fLMBMod = false;
         Main.fLMBElement = false;
         Main.fLMBBegin = false;
         fModMarkerMove = false;

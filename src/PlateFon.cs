@@ -8,7 +8,7 @@ public class PlateFon : MonoBehaviour
 {
 	void Start ()
 	{
-		gameObject.layer=Main.layerDefault;;
+		gameObject.layer=Main.layerFon;
 	}
 	
 	public static Vector3 vecFon;
@@ -25,8 +25,10 @@ public class PlateFon : MonoBehaviour
 			switch(Main.numFloor)
 			{
 			case 0: transform.position=new Vector3(0,0,0);  break;
-			// Storeys above 1 keep the last position.
-			case 1: transform.position=new Vector3(0,Main.height[1]+dH,0);  break;
+			default:
+				float h=0;
+				for(int i=1; i<=Main.numFloor; i++) h+=Main.height[i];
+				transform.position=new Vector3(0,h+dH,0);  break;
 			}
 
 		}
