@@ -270,8 +270,8 @@ public class AnimCreate : MonoBehaviour
                         // Positions are in brick units (delta + index + xSmall) times brick length
                         // along the wall direction.
                         FindBorder (1000, Begin.x + (delta+nKolInLine + xSmall)* vecShBlock.x*Mathf.Cos(aAngleRad[i]), Begin.z + (delta+nKolInLine + xSmall)* vecShBlock.x*Mathf.Sin(aAngleRad[i]), aAngleRad[i]);
-                        // Both branches instantiate the same full block; shBlockLength is computed
-                        // but not applied to the instance.
+                        // Both branches instantiate the same block; at an opening's edge (fSmall) its
+                        // script ShBlock trims it to shBlockLength.
                         if (z >= vecShBlock.x/2) {
                             // Bricks sit at the row height y that was checked.
                             Instantiate (gShBlock, 

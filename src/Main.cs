@@ -469,12 +469,14 @@ public class Main : MonoBehaviour
                 {
                     for (int n = 1; n <= 4; n++)
                     {
-                        // Only growth is acted on here; lower counts do not remove anything.
-                        if ((aNumDoor[nf, n] > aNumDoorPrev[nf, n]) || (aNumWindow[nf, n] > aNumWindowPrev[nf, n]))
+                        // Only growth is acted on here; lower counts do not remove anything. fAddElement
+                        // holds off another run until this one has laid the openings.
+                        if (!fAddElement && ((aNumDoor[nf, n] > aNumDoorPrev[nf, n]) || (aNumWindow[nf, n] > aNumWindowPrev[nf, n])))
                         {
+                            fAddElement = true;
                             StartCoroutine(AddElement());
                         }
-                        if ((aNumDoor[nf, n] > aNumDoorPrev[nf, n]) || (aNumWindow[nf, n] > aNumWindowPrev[nf, n]))
+                        if (!fAddElement && ((aNumDoor[nf, n] > aNumDoorPrev[nf, n]) || (aNumWindow[nf, n] > aNumWindowPrev[nf, n])))
                         {
                             aNumDoorPrev[nf, n] = aNumDoor[nf, n];
                             aNumWindowPrev[nf, n] = aNumWindow[nf, n];
@@ -504,7 +506,7 @@ public class Main : MonoBehaviour
                 numPlateOnFloorPrev = System.Convert.ToInt16(houseWidth);
             }
             // add house & FloorPlate
-            if (numPlateOnFloor < houseWidth)
+            if (numPlateOnFloor < System.Convert.ToInt16(houseWidth))
             {
                 print("numPlateOnFloor" + numPlateOnFloor);
                 numPlateOnFloor = System.Convert.ToInt16(houseWidth);
@@ -651,7 +653,7 @@ public class Main : MonoBehaviour
         }
         if (ne > 1)
         {
-            for (int i = numElementPrev; i < ne; i++)
+            for (int i = neBegin; i < ne; i++)
             {
                 if (aElementType[i] >= 100 && aElementType[i] < 200)
                 {
@@ -788,6 +790,7 @@ public class Main : MonoBehaviour
             {
                 yield return new WaitForEndOfFrame();
             }
+            fLoadPart = true;
             Instantiate(BlockWall, aVecBlock[3], transform.rotation);
             while (fLoadPart)
             {

@@ -284,10 +284,10 @@ public class Pointer : MonoBehaviour
 		
 		
 		
-		// The labels show X, Y and Z scale in that order, each rounded to 0.01.
+		// The labels show length X, width (thickness) Z and height Y, each rounded to 0.01.
 		GUI.Label(new Rect(Menu.menuLeftWidth+5, Menu.menuTopHeight+3, 150, 30), "Д:"+dx);
-		GUI.Label(new Rect(Menu.menuLeftWidth+55, Menu.menuTopHeight+3, 150, 30), "Ш:"+dy);
-		GUI.Label(new Rect(Menu.menuLeftWidth+105, Menu.menuTopHeight+3, 150, 30), "В:"+dz);
+		GUI.Label(new Rect(Menu.menuLeftWidth+55, Menu.menuTopHeight+3, 150, 30), "Ш:"+dz);
+		GUI.Label(new Rect(Menu.menuLeftWidth+105, Menu.menuTopHeight+3, 150, 30), "В:"+dy);
 		GUI.Label(new Rect(Menu.menuLeftWidth+155, Menu.menuTopHeight+3, 150, 30), "Угол:"+an);
 		}
 	}

@@ -88,6 +88,8 @@ public class BlockTests
         Host.Down(0);
         Host.Mouse(715 + 1 * 36, 360 + 7 * 36);
         Host.Frames(3);
+        // the size label: length, thickness (Ш), height (В)
+        Assert.Equal(new[] { "Д:4", "Ш:0.38", "В:2.7" }, Host.Screen().Select(d => d.Text).Where(t => t.Length > 1 && t[1] == ':').ToArray());
         Host.Up(0);
         Host.Frames(3);
         Assert.Equal(9, Main.num);

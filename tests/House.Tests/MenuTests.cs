@@ -45,6 +45,10 @@ public class MenuTests
         Press("+ Ширина");
         Assert.Equal(7f, Main.houseWidth);
         Assert.Equal(plates + 2, Live("Plate"));
+        // a half-metre width lays no strip over and over: the page chosen stays
+        Main.houseWidth = 6.5f;
+        Press("ЭТАЖ 1");
+        Assert.Equal(1, Main.numFloor);
     }
 
     [Fact]
@@ -78,6 +82,12 @@ public class MenuTests
         Press("- Окна спереди");
         Assert.Equal(0, Main.aNumWindow[1, 1]);
         Assert.Equal(windows - 1, Live("Window"));
+        // two quick clicks lay two windows, not a third
+        Assert.True(Host.Press("+ Окна спереди"));
+        Host.Down(0);
+        Host.Up(0);
+        Built();
+        Assert.Equal((2, windows + 1), (Main.aNumWindow[1, 1], Live("Window")));
     }
 
     [Fact]
