@@ -650,9 +650,8 @@ public class Camera1 : MonoBehaviour
 	  Ray rayTester;
       for (int i = 0; i < 4; i++)
       { 
-        // The y component is the probe height and not 0, so the four rays point upward as well as
-        // along +x, +z, -x and -z.
-        vecDir = new Vector3(Mathf.Cos(i * 90 * 0.0174532924f), vecSnap.y, Mathf.Sin(i * 90 * 0.0174532924f));
+        // The four rays are level, along +x, +z, -x and -z.
+        vecDir = new Vector3(Mathf.Cos(i * 90 * 0.0174532924f), 0, Mathf.Sin(i * 90 * 0.0174532924f));
         if (Physics.Raycast(vecSnap, vecDir, out hit, 10f, maskBlock))
         {
 			vecPointT = hit.point;
@@ -661,10 +660,10 @@ public class Camera1 : MonoBehaviour
           vecDirT = new Vector3(Mathf.Cos((Pointer.vecRotation.y + 90) * 0.0174532924f), vecSnap.y, Mathf.Sin((Pointer.vecRotation.y + 90) * 0.0174532924f));
           Debug.DrawLine(vecDirT, vecSnap, new Color(1f, 0.7f, 0.8f));
           // -------------------------- Snap 5м -------------------
-		  rayTester= new Ray(vecSnap, new Vector3(vecNormT.x, vecSnap.y, vecNormT.z));
+		  rayTester= new Ray(vecSnap, new Vector3(vecNormT.x, 0, vecNormT.z));
           // A second ray goes back along the hit wall's normal; if it hits within 3 units, the
           // pointer copies that wall's rotation and hit point, unless the drag has already ended.
-          if (Physics.Raycast(vecSnap, new Vector3(-vecNormT.x, vecSnap.y, -vecNormT.z), out hit, 3f, maskBlock))
+          if (Physics.Raycast(vecSnap, new Vector3(-vecNormT.x, 0, -vecNormT.z), out hit, 3f, maskBlock))
           {
             Pointer.fNear = true;
 			

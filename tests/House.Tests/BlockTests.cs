@@ -121,13 +121,18 @@ public class BlockTests
         Assert.True(Host.Press("2D"));
         Host.Frames(5);
         Draw(new Vector3(-4, 0, 2), new Vector3(-4, 0, 6));
-        Draw(new Vector3(-6, 0, 2), new Vector3(-6, 0, 4));
+        // beyond the first one's end, so no wall lies within the snap's 3 m
+        Draw(new Vector3(-6, 0, 7), new Vector3(-6, 0, 9));
         Assert.True(Host.Press("2"));
         Draw(new Vector3(-4, 0, 2), new Vector3(-4, 0, 5));
+        // a start 0.8 m beside that floor-2 wall snaps onto its face: the probes run level
+        To(new Vector3(-3, 0, 3));
+        Assert.True(Pointer.fNear);
+        Near(new Vector3(-3.8125f, 4.05f, 3), Pointer.vecPosition);
         Assert.True(Host.Press("3D"));
         Host.Frames(3);
         Assert.Equal((13, 7), (Main.num, Main.numElement));
-        Vector3[] at = { new Vector3(1.5f, 1.35f, -1.1f), new Vector3(4.5f, 1.35f, -1.6f), new Vector3(-4, 1.35f, 4), new Vector3(-6, 1.35f, 3), new Vector3(-4, 4.05f, 3.5f) };
+        Vector3[] at = { new Vector3(1.5f, 1.35f, -1.1f), new Vector3(4.5f, 1.35f, -1.6f), new Vector3(-4, 1.35f, 4), new Vector3(-6, 1.35f, 8), new Vector3(-4, 4.05f, 3.5f) };
         float[] lenght = { 1.8f, 2.8f, 4, 2, 3 };
         for (int i = 0; i < 5; i++)
         {
