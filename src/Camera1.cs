@@ -397,6 +397,12 @@ public class Camera1 : MonoBehaviour
         case 1:
           cameraY0 = 3;
           break;
+        case 2:
+          cameraY0 = Main.height[1] + 3;
+          break;
+        case 3:
+          cameraY0 = Main.height[1] + Main.height[2] + 3;
+          break;
         case 10:
           // The roof is orbited at 3 units above Main.height[1].
           cameraY0 = Main.height[1] + 3;

@@ -124,6 +124,11 @@ public class ViewTests
         Host.Up(2);
         Assert.NotEqual((centre.x, centre.z), (Camera1.cameraX0, Camera1.cameraZ0));
         LooksAt(cam, new Vector3(Camera1.cameraX0, Camera1.cameraY0, Camera1.cameraZ0));
+        // уровни 2 и 3: центр обзора на 3 м выше пола этажа
+        MenuTests.Press("2");
+        float y2 = Camera1.cameraY0;
+        MenuTests.Press("3");
+        Assert.Equal((Main.height[1] + 3, Main.height[1] + Main.height[2] + 3), (y2, Camera1.cameraY0));
         // 2D: вид сверху над центром, ортогональная проекция, колесо меняет размер в пределах 2..48
         MenuTests.Press("2D");
         Camera camera = cam.GetComponent<Camera>();
