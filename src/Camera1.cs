@@ -164,11 +164,11 @@ public class Camera1 : MonoBehaviour
         }
 
 
-        // Перемещение обзора на горизонтальной плоскости 
-        MoveView();
-
         // Расчет луча проходящего через обьект под мышью
         rayMouse = Camera.main.ScreenPointToRay(Input.mousePosition);
+
+        // Перемещение обзора на горизонтальной плоскости 
+        MoveView();
 
         // вычисление вектора направления
         vecPoint = transform.TransformDirection(Vector3.forward);		
