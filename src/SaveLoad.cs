@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Globalization;
 
 public class SaveLoad : MonoBehaviour
 {
@@ -20,13 +21,15 @@ public class SaveLoad : MonoBehaviour
         string sBlock = string.Empty;
 
         ServerData.hbData = string.Empty;
-        // Blocks are written from index 0 up to Main.num - 1.
+        // Blocks are written from index 0 up to Main.num - 1; removed blocks (zero scale, as slot 0
+        // is after a load) are left out of the record.
         for (int i = 0; i < Main.num; i++)
         {
+            if (Main.aVecBlockScale[i] == Vector3.zero) continue;
             ServerData.hbData += ("fB+" + Convert.ToString(Main.aBlockFloor[i]) + ";");
-            ServerData.hbData += ("P+" + Main.aVecBlock[i].x + "," + Main.aVecBlock[i].y + "," + Main.aVecBlock[i].z + ";");
-            ServerData.hbData += ("R+" + Main.aVecBlockRotate[i].x + "," + Main.aVecBlockRotate[i].y + "," + Main.aVecBlockRotate[i].z + ";");
-            ServerData.hbData += ("S+" + Main.aVecBlockScale[i].x + "," + Main.aVecBlockScale[i].y + "," + Main.aVecBlockScale[i].z + ";");
+            ServerData.hbData += FormattableString.Invariant($"P+{Main.aVecBlock[i].x},{Main.aVecBlock[i].y},{Main.aVecBlock[i].z};");
+            ServerData.hbData += FormattableString.Invariant($"R+{Main.aVecBlockRotate[i].x},{Main.aVecBlockRotate[i].y},{Main.aVecBlockRotate[i].z};");
+            ServerData.hbData += FormattableString.Invariant($"S+{Main.aVecBlockScale[i].x},{Main.aVecBlockScale[i].y},{Main.aVecBlockScale[i].z};");
             ServerData.hbData += ("M+" + Main.aBlockType[i] + ";");
         }
 
@@ -39,9 +42,9 @@ public class SaveLoad : MonoBehaviour
             {
                 ServerData.hbData += ("fElement+" + Main.aElementFloor[i] + ";");
                 ServerData.hbData += ("tp+" + Main.aElementType[i] + ";");
-                ServerData.hbData += ("P+" + Main.aVecElement[i].x + "," + Main.aVecElement[i].y + "," + Main.aVecElement[i].z + ";");
-                ServerData.hbData += ("S+" + Main.aVecElementScale[i].x + "," + Main.aVecElementScale[i].y + "," + Main.aVecElementScale[i].z + ";");
-                ServerData.hbData += ("R+" + Main.aVecElementRotate[i].x + "," + Main.aVecElementRotate[i].y + "," + Main.aVecElementRotate[i].z + ";");
+                ServerData.hbData += FormattableString.Invariant($"P+{Main.aVecElement[i].x},{Main.aVecElement[i].y},{Main.aVecElement[i].z};");
+                ServerData.hbData += FormattableString.Invariant($"S+{Main.aVecElementScale[i].x},{Main.aVecElementScale[i].y},{Main.aVecElementScale[i].z};");
+                ServerData.hbData += FormattableString.Invariant($"R+{Main.aVecElementRotate[i].x},{Main.aVecElementRotate[i].y},{Main.aVecElementRotate[i].z};");
                 ServerData.hbData += ("W+" + Main.aElementWall[i] + ";");
                 floor++;
             }
@@ -51,9 +54,9 @@ public class SaveLoad : MonoBehaviour
         for (int i = 1; i < Main.numPlate; i++)
         {
             ServerData.hbData += ("fPl+" + Main.aPlateFloor[i] + ";");
-            ServerData.hbData += ("P+" + Main.aVecPlate[i].x + "," + Main.aVecPlate[i].y + "," + Main.aVecPlate[i].z + ";");
-            ServerData.hbData += ("S+" + Main.aVecPlateScale[i].x + "," + Main.aVecPlateScale[i].y + "," + Main.aVecPlateScale[i].z + ";");
-            ServerData.hbData += ("R+" + Main.aVecPlateRotate[i].x + "," + Main.aVecPlateRotate[i].y + "," + Main.aVecPlateRotate[i].z + ";");
+            ServerData.hbData += FormattableString.Invariant($"P+{Main.aVecPlate[i].x},{Main.aVecPlate[i].y},{Main.aVecPlate[i].z};");
+            ServerData.hbData += FormattableString.Invariant($"S+{Main.aVecPlateScale[i].x},{Main.aVecPlateScale[i].y},{Main.aVecPlateScale[i].z};");
+            ServerData.hbData += FormattableString.Invariant($"R+{Main.aVecPlateRotate[i].x},{Main.aVecPlateRotate[i].y},{Main.aVecPlateRotate[i].z};");
         }
 
         // n runs from 1 to Roof.numRoofMax inclusive, so the roof arrays need numRoofMax + 1 rows.
@@ -62,12 +65,12 @@ public class SaveLoad : MonoBehaviour
             for (int i = 0; i < Roof.numKonekPoint[n]; i++)
             {
                 ServerData.hbData += "fRKon;";
-                ServerData.hbData += ("p+" + Roof.vecKonek[n, i].x + "," + Roof.vecKonek[n, i].y + "," + Roof.vecKonek[n, i].z + ";");
+                ServerData.hbData += FormattableString.Invariant($"p+{Roof.vecKonek[n, i].x},{Roof.vecKonek[n, i].y},{Roof.vecKonek[n, i].z};");
             }
             for (int i = 0; i < Roof.numKrajPoint[n]; i++)
             {
                 ServerData.hbData += "fRKrj;";
-                ServerData.hbData += ("p+" + Roof.vecKraj[n, i].x + "," + Roof.vecKraj[n, i].y + "," + Roof.vecKraj[n, i].z + ";");
+                ServerData.hbData += FormattableString.Invariant($"p+{Roof.vecKraj[n, i].x},{Roof.vecKraj[n, i].y},{Roof.vecKraj[n, i].z};");
                 print("numKrajPoint " + Roof.vecKraj[n, i]);
             }
         }
@@ -90,13 +93,15 @@ public class SaveLoad : MonoBehaviour
 
         StreamWriter writer = new StreamWriter(path);
 
+        // Removed blocks (zero scale) are left out, as in SaveWWWData.
         for (int i = 0; i < Main.num; i++)
         {
+            if (Main.aVecBlockScale[i] == Vector3.zero) continue;
             writer.WriteLine("fB " + Main.aBlockFloor[i]);
             // LoadData splits on commas and spaces, so no written number may contain either.
-            writer.WriteLine("P " + Main.aVecBlock[i].x + "," + Main.aVecBlock[i].y + "," + Main.aVecBlock[i].z);
+            writer.WriteLine(FormattableString.Invariant($"P {Main.aVecBlock[i].x},{Main.aVecBlock[i].y},{Main.aVecBlock[i].z}"));
 
-            writer.WriteLine("S " + Main.aVecBlockScale[i].x + "," + Main.aVecBlockScale[i].y + "," + Main.aVecBlockScale[i].z);
+            writer.WriteLine(FormattableString.Invariant($"S {Main.aVecBlockScale[i].x},{Main.aVecBlockScale[i].y},{Main.aVecBlockScale[i].z}"));
             writer.WriteLine("M " + Main.aBlockType[i]);
         }
 
@@ -104,8 +109,8 @@ public class SaveLoad : MonoBehaviour
         {
             writer.WriteLine("fElement " + Main.aElementFloor[i]);
             writer.WriteLine("tp " + Main.aElementType[i]);
-            writer.WriteLine("P " + Main.aVecElement[i].x + "," + Main.aVecElement[i].y + "," + Main.aVecElement[i].z);
-            writer.WriteLine("S " + Main.aVecElementScale[i].x + "," + Main.aVecElementScale[i].y + "," + Main.aVecElementScale[i].z);
+            writer.WriteLine(FormattableString.Invariant($"P {Main.aVecElement[i].x},{Main.aVecElement[i].y},{Main.aVecElement[i].z}"));
+            writer.WriteLine(FormattableString.Invariant($"S {Main.aVecElementScale[i].x},{Main.aVecElementScale[i].y},{Main.aVecElementScale[i].z}"));
         }
 
         // Roofs and points run over the same ranges as in SaveWWWData.
@@ -114,12 +119,12 @@ public class SaveLoad : MonoBehaviour
             for (int i = 0; i < Roof.numKonekPoint[n]; i++)
             {
                 writer.WriteLine("fRKon");
-                writer.WriteLine("P " + Roof.vecKonek[n, i].x + "," + Roof.vecKonek[n, i].y + "," + Roof.vecKonek[n, i].z);
+                writer.WriteLine(FormattableString.Invariant($"P {Roof.vecKonek[n, i].x},{Roof.vecKonek[n, i].y},{Roof.vecKonek[n, i].z}"));
             }
             for (int i = 0; i < Roof.numKrajPoint[n]; i++)
             {
                 writer.WriteLine("fRKrj");
-                writer.WriteLine("P " + Roof.vecKraj[n, i].x + "," + Roof.vecKraj[n, i].y + "," + Roof.vecKraj[n, i].z);
+                writer.WriteLine(FormattableString.Invariant($"P {Roof.vecKraj[n, i].x},{Roof.vecKraj[n, i].y},{Roof.vecKraj[n, i].z}"));
                 writer.WriteLine("nl " + Roof.aPointNearLess[i]);
                 writer.WriteLine("nm " + Roof.aPointNearMore[i]);
                 writer.WriteLine("nk " + Roof.aPointNearKonek[i]);
@@ -134,19 +139,18 @@ public class SaveLoad : MonoBehaviour
         string s;
         char[] delimiterChars = { ',', ' ' };
 
-        // The counters are reset before the file is opened, so a missing file still leaves them at
-        // 1. Loaded blocks fill from index 1.
-        Main.num = 1;
-        Main.numElement = 1;
-
         Debug.Log("LoadData ");
 
-        // Only IOException is swallowed, and a missing file counts as one. A malformed number
-        // makes Convert throw out of this method.
+        // Only IOException is caught and reported, and a missing file counts as one; the model is
+        // then left as it was. A malformed number makes Convert throw out of this method, and the
+        // using closes the file.
         try
         {
             FileStream fileStream = new FileStream("data11.hbr", FileMode.Open);
-            StreamReader reader = new StreamReader(fileStream);
+            using StreamReader reader = new StreamReader(fileStream);
+            // The counters are reset only once the file is open. Loaded blocks fill from index 1.
+            Main.num = 1;
+            Main.numElement = 1;
 
             while (!reader.EndOfStream)
             {
@@ -162,10 +166,10 @@ public class SaveLoad : MonoBehaviour
                     Main.aBlockFloor[Main.num] = Convert.ToInt16(Pos[1]);
                     s = reader.ReadLine();
                     Pos = s.Split(delimiterChars);
-                    Main.aVecBlock[Main.num] = new Vector3(Convert.ToSingle(Pos[1]), Convert.ToSingle(Pos[2]), Convert.ToSingle(Pos[3]));
+                    Main.aVecBlock[Main.num] = new Vector3(Convert.ToSingle(Pos[1], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[2], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[3], CultureInfo.InvariantCulture));
                     s = reader.ReadLine();
                     Pos = s.Split(delimiterChars);
-                    Main.aVecBlockScale[Main.num] = new Vector3(Convert.ToSingle(Pos[1]), Convert.ToSingle(Pos[2]), Convert.ToSingle(Pos[3]));
+                    Main.aVecBlockScale[Main.num] = new Vector3(Convert.ToSingle(Pos[1], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[2], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[3], CultureInfo.InvariantCulture));
                     s = reader.ReadLine();
                     Pos = s.Split(delimiterChars);
                     Main.aBlockType[Main.num] = Convert.ToInt16(Pos[1]);
@@ -179,10 +183,10 @@ public class SaveLoad : MonoBehaviour
                     Main.aElementType[Main.numElement] = Convert.ToInt16(s.Split(delimiterChars)[1]);
                     s = reader.ReadLine();
                     Pos = s.Split(delimiterChars);
-                    Main.aVecElement[Main.numElement] = new Vector3(Convert.ToSingle(Pos[1]), Convert.ToSingle(Pos[2]), Convert.ToSingle(Pos[3]));
+                    Main.aVecElement[Main.numElement] = new Vector3(Convert.ToSingle(Pos[1], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[2], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[3], CultureInfo.InvariantCulture));
                     s = reader.ReadLine();
                     Pos = s.Split(delimiterChars);
-                    Main.aVecElementScale[Main.numElement] = new Vector3(Convert.ToSingle(Pos[1]), Convert.ToSingle(Pos[2]), Convert.ToSingle(Pos[3]));
+                    Main.aVecElementScale[Main.numElement] = new Vector3(Convert.ToSingle(Pos[1], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[2], CultureInfo.InvariantCulture), Convert.ToSingle(Pos[3], CultureInfo.InvariantCulture));
                     Main.numElement++;
                 }
             }
@@ -193,8 +197,9 @@ public class SaveLoad : MonoBehaviour
                 print("num: " + Main.num + " i: " + i + "Lpos " + Main.aVecBlock[i] + " Lscale " + Main.aVecBlockScale[i]);
             }
         }
-        catch (IOException)
+        catch (IOException e)
         {
+            Debug.Log("LoadData: " + e.Message);
         }
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 
 // обмен с сервером: данные сайта, прайс-лист, проекты, статистика
 public class ServerData : MonoBehaviour
@@ -170,6 +171,6 @@ public class ServerData : MonoBehaviour
     static Vector3 Vec(string s)
     {
         string[] v = s.Split(',');
-        return new Vector3(Convert.ToSingle(v[0]), Convert.ToSingle(v[1]), Convert.ToSingle(v[2]));
+        return new Vector3(Convert.ToSingle(v[0], CultureInfo.InvariantCulture), Convert.ToSingle(v[1], CultureInfo.InvariantCulture), Convert.ToSingle(v[2], CultureInfo.InvariantCulture));
     }
 }

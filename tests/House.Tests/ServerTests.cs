@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -71,6 +72,8 @@ public class ServerTests
     {
         using HttpListener server = StartServer(out string dir);
         Host.Start("wwww");
+        // десятичная запятая системы (Host.Start снова ставит инвариантную культуру)
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
         Host.Frames(300);
         List<string> saved = Shapes();
         int elements = Engine.Objects.Count(go => go.GetComponent<Element>() != null);
@@ -84,6 +87,7 @@ public class ServerTests
 
         // другой дом в новой сцене; в меню работы список проектов и загрузка сохраненного
         Host.Start("wwww");
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
         Main.houseLenght = 14;
         Host.Frames(300);
         Assert.NotEqual(saved, Shapes());
@@ -100,6 +104,9 @@ public class ServerTests
         Assert.Equal(saved, Shapes());
         Assert.Equal(elements, Engine.Objects.Count(go => go.GetComponent<Element>() != null));
         Assert.Equal(plates, Engine.Objects.Count(go => go.GetComponent<Plate>() != null));
+        // сохраненный снова проект - те же 8 стен, без слота 0, удаленного при загрузке
+        SaveLoad.SaveWWWData();
+        Assert.Equal(8, ServerData.hbData.Split("fB+").Length - 1);
     }
 
     [Fact]

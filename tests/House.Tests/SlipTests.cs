@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Net;
 using UnityEngine;
@@ -9,6 +10,8 @@ public class SlipTests
     public void LocalFileSavesAndLoadsBack()
     {
         Host.Start("Work");
+        // десятичная запятая системы (Host.Start снова ставит инвариантную культуру)
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
         Main.num = 3;
         for (int i = 0; i < 3; i++)
         {
@@ -24,6 +27,7 @@ public class SlipTests
         SaveLoad.SaveData();
         Assert.Contains("fRKrj\nP -0.2,2.7,-0.2", File.ReadAllText("data11.hbr"));
         Host.Start("Work");
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
         SaveLoad.LoadData();
         Assert.Equal(4, Main.num);
         Assert.Equal(new[] { 20, 21, 22 }, new[] { Main.aBlockType[1], Main.aBlockType[2], Main.aBlockType[3] });
