@@ -230,8 +230,8 @@ public class Calculate : MonoBehaviour {
           aNPlate[0]++;
         }
       }
-      // The crane charge is added once per level even when no plates are counted there.
-      aTotalPlateWork[0] = Price.montazhPlitKran + aNPlate[0] * Price.montazhPlit;
+      // The crane charge is added once per level that has plates.
+      aTotalPlateWork[0] = (aNPlate[0] > 0 ? Price.montazhPlitKran : 0) + aNPlate[0] * Price.montazhPlit;
 
 
       // totalFundWork includes waterproofing, while totalFund includes concrete but not
@@ -277,9 +277,8 @@ public class Calculate : MonoBehaviour {
               }
               totalPenobetonWork[i] = totalPenobetonWork[i] + penobetonArea * Price.penobetonWork;
               totalPenobetonV[i] = totalPenobetonV[i] + penobetonArea;
-              // The running floor totals are added again on each block, so a floor with several
-              // such blocks sums its earlier blocks more than once.
-              totalPenobeton[i] = totalPenobeton[i] + (totalPenobetonMaterial[i] + totalPenobetonWork[i]);
+              // The floor total is the floor's running material plus work.
+              totalPenobeton[i] = totalPenobetonMaterial[i] + totalPenobetonWork[i];
               print("aNWallMaterialPenobeton: " + aNWallMaterialPenobeton[i]);
 
             }
@@ -360,9 +359,7 @@ public class Calculate : MonoBehaviour {
         }
 
         if (Menu.typeWall == 60) {
-          // Frame walls add unrounded board volume on top of the rounded sum added above, so frame
-          // floors count boards twice.
-          totalKarkasPlank = totalKarkasPlank + totalKarkasPlankWall[i];
+          // Board volume is already in the rounded sum above.
           totalKarkasInsulationAll = totalKarkasInsulationAll + totalKarkasInsulation[i]; 
           totalKarkasWorkAll = totalKarkasWorkAll + totalKarkasWork[i];
         }
@@ -374,7 +371,7 @@ public class Calculate : MonoBehaviour {
 
 
 
-        aTotalPlateWork[i] = Price.montazhPlitKran + aNPlate[i] * Price.montazhPlit;
+        aTotalPlateWork[i] = (aNPlate[i] > 0 ? Price.montazhPlitKran : 0) + aNPlate[i] * Price.montazhPlit;
         // Screed area of floor i adds every plate on levels i-1 and i.
         for (int j = 1; j < Main.numPlate; j++) {
           if (Main.aPlateFloor[j] == i - 1) {

@@ -55,6 +55,7 @@ public class SlipTests
         {
             Assert.True(Calculate.aNWallMaterialPenobeton[floor] > 0);
             Assert.Equal(Calculate.aNWallMaterialPenobeton[floor] * 180f, Calculate.totalPenobetonMaterial[floor], 1);
+            Assert.Equal(Calculate.totalPenobetonMaterial[floor] + Calculate.totalPenobetonWork[floor], Calculate.totalPenobeton[floor]);
         }
     }
 }

@@ -63,6 +63,9 @@ public class ViewTests
         // доски 100 x 50 мм на каждые 0.7 м стены
         WallMaterial("Каркас");
         Assert.Equal(material + Mathf.Round(2 * (10 + 6) / 0.7f * 2.7f * 0.1f * 0.05f * Price.doska100x50), Calculate.totalMaterial, 2f);
+        // стена меню работы из каркаса: объем досок (0.01 м3) - один раз
+        BlockTests.Edit(); MenuTests.Press("Окно"); MenuTests.Press("Стена"); MenuTests.Press("Мастер"); Calculation();
+        Assert.Equal((60, Mathf.Round(2 * (10 + 6) / 0.7f * 2.7f * 0.1f * 0.05f * 100) / 100), (Menu.typeWall, Calculate.totalKarkasPlank));
     }
 
     [Fact]
