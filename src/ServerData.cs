@@ -65,7 +65,7 @@ public class ServerData : MonoBehaviour
             string[] a = sLine.Trim().Split(';');
             if (a.Length < 4 || sLine.StartsWith("#")) continue;
             int code = Convert.ToInt32(a[1]);
-            float price = Convert.ToSingle(a[3]);
+            float price = Convert.ToSingle(a[3], CultureInfo.InvariantCulture);
             switch (a[0])
             {
                 case "wall": Price.wall[code] = price; Price.sWall[code] = a[2]; break;
