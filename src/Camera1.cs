@@ -47,7 +47,7 @@ public class Camera1 : MonoBehaviour
     public static bool fModMoveEnable = false;
     public static bool fModMarkerEnable = false;
     public static bool fModMarkerMove = false;
-    public static int mouseBorderLeft = 150;
+    public static int mouseBorderLeft = Menu.menuLeftWidth;
     public static int mouseBorderUp = 80;
     public static Vector3 vecNorm = new Vector3();
     public static Vector3 vecPoint = new Vector3();
@@ -83,7 +83,7 @@ public class Camera1 : MonoBehaviour
     {
         rotationDamp = 1.1f;
         // Measured from the bottom of the screen, so on a 1080-pixel screen this is 1000.
-        mouseBorderUp = Screen.height - 80;
+        mouseBorderUp = Screen.height - Menu.menuTopHeight;
 		cameraAngleX = 13;
 		cameraAngleY = 320;
 		cameraAngleZ = -4.38f;
@@ -113,24 +113,24 @@ public class Camera1 : MonoBehaviour
             // Fraction of the screen left for the 3D view after the side menu, e.g. width 1920 and
             // menu 320 give 1600/1920 = 0.833; the viewport is pinned to the right edge and the
             // bottom.
-            wMenu = (float)(screenWidth - xMenu) / screenWidth;
-            heighMenu = (float)(screenHeight - yMenu) / screenHeight;
+            wMenu = (screenWidth - xMenu) / screenWidth;
+            heighMenu = (screenHeight - yMenu) / screenHeight;
             GetComponent<Camera>().rect = new Rect(1-wMenu,0,wMenu,heighMenu);
         }
         else
         {
             xMenu = Menu.menuLeftWidth;
             yMenu = Menu.menuTopHeight;
-            wMenu = (float)(screenWidth - xMenu) / screenWidth;
-            heighMenu = (float)(screenHeight - yMenu) / screenHeight;
+            wMenu = (screenWidth - xMenu) / screenWidth;
+            heighMenu = (screenHeight - yMenu) / screenHeight;
             GetComponent<Camera>().rect = new Rect(1 - wMenu, 0, wMenu, heighMenu);
         }
         
         if (Main.f3D == false)
         {
-            float temp11 = transform.position.x - cameraX0;
-            float temp12 = transform.position.z - cameraZ0;
-            print("x:" + transform.position.x + " temp11: " + temp11 + " temp12:" + temp12);
+            float dx = transform.position.x - cameraX0;
+            float dz = transform.position.z - cameraZ0;
+            print("x:" + transform.position.x + " dx: " + dx + " dz:" + dz);
             // The snap only happens when both x and z are within 0.1 of the centre; if only one
             // axis is close, the Slerp branch keeps running.
             if (Mathf.Abs(transform.position.x - cameraX0) > 0.1f && Mathf.Abs(transform.position.z - cameraZ0) > 0.1f)
@@ -462,8 +462,8 @@ public class Camera1 : MonoBehaviour
       transform.eulerAngles = new Vector3(cameraAngleX, cameraAngleY, cameraAngleZ);
       // --------------  Камера на сфере -------------------
       // преобразование угла в радианы
-      deg2radX = transform.eulerAngles.x * 0.0174532924f;
-      deg2radY = transform.eulerAngles.y * 0.0174532924f;
+      deg2radX = transform.eulerAngles.x * Mathf.Deg2Rad;
+      deg2radY = transform.eulerAngles.y * Mathf.Deg2Rad;
       
       // Установка положения камеры в пространстве
       // Функция на сфере с переменным радиусом
@@ -657,13 +657,13 @@ public class Camera1 : MonoBehaviour
       for (int i = 0; i < 4; i++)
       { 
         // The four rays are level, along +x, +z, -x and -z.
-        vecDir = new Vector3(Mathf.Cos(i * 90 * 0.0174532924f), 0, Mathf.Sin(i * 90 * 0.0174532924f));
+        vecDir = new Vector3(Mathf.Cos(i * 90 * Mathf.Deg2Rad), 0, Mathf.Sin(i * 90 * Mathf.Deg2Rad));
         if (Physics.Raycast(vecSnap, vecDir, out hit, 10f, maskBlock))
         {
 			vecPointT = hit.point;
 			vecNormT = hit.normal;
 			vecNameT = hit.transform.name;
-          vecDirT = new Vector3(Mathf.Cos((Pointer.vecRotation.y + 90) * 0.0174532924f), vecSnap.y, Mathf.Sin((Pointer.vecRotation.y + 90) * 0.0174532924f));
+          vecDirT = new Vector3(Mathf.Cos((Pointer.vecRotation.y + 90) * Mathf.Deg2Rad), vecSnap.y, Mathf.Sin((Pointer.vecRotation.y + 90) * Mathf.Deg2Rad));
           Debug.DrawLine(vecDirT, vecSnap, new Color(1f, 0.7f, 0.8f));
           // -------------------------- Snap 5м -------------------
 		  rayTester= new Ray(vecSnap, new Vector3(vecNormT.x, 0, vecNormT.z));
