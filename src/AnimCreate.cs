@@ -167,7 +167,7 @@ public class AnimCreate : MonoBehaviour
                 Angle (i);											
 
                 //	Расчитать координаты начала кладки
-                Vector3 Begin = new Vector3 (
+                Vector3 vecBegin = new Vector3 (
                                     veclineBegin [i].x + vecShBlock.z / 2f * Mathf.Cos (aAngleRad [i]),
                                     veclineBegin [i].y,
                                     veclineBegin [i].z + vecShBlock.z / 2f * Mathf.Sin (aAngleRad [i]));
@@ -215,10 +215,10 @@ public class AnimCreate : MonoBehaviour
                                 print ("R:" + z + " left:" + vecElementBorder [j].x + " right:" + vecElementBorder [j].y + "-----------------------------------------____----");
                                 fCreate = false;				// запретить создание кладки
                             }
-                            float qwrty = vecElementBorder [j].x - vecShBlock.x/2f;
-                            float qwrty1 = vecElementBorder [j].y + vecShBlock.x/2f;
+                            float xLeftBase = vecElementBorder [j].x - vecShBlock.x/2f;
+                            float xRightBase = vecElementBorder [j].y + vecShBlock.x/2f;
 
-                            print("1: "+qwrty+"2: "+qwrty1);
+                            print("1: "+xLeftBase+"2: "+xRightBase);
                             //	Если для данного блока в кладке отверстия достаточно, чтобы произвести операции - перейти
                             if (z - vecShBlock.z/2 - deltaAbs > vecElementBorder [j].x - vecShBlock.x/2f  
                             && z - vecShBlock.z/2 - deltaAbs < vecElementBorder [j].y + vecShBlock.x/2f  
@@ -228,11 +228,8 @@ public class AnimCreate : MonoBehaviour
                                 float ym = vecElementBorder [j].y + vecShBlock.x/2f;
 
                                 print(" AllR:"+z + " -X"+xm +"+Y"+ ym+" a shBlockLength:"+shBlockLength);
-                                float qwetX = vecElementBorder [j].x - vecShBlock.x/2f;
-                                float qwerX = vecElementBorder [j].x + vecShBlock.x/2f;
-
-                                float qwetY = vecElementBorder [j].y - vecShBlock.x/2f;
-                                float qwerY = vecElementBorder [j].y + vecShBlock.x/2f;
+                                float yBorderFrom = vecElementBorder [j].y - vecShBlock.x/2f;
+                                float yBorderTo = vecElementBorder [j].y + vecShBlock.x/2f;
 
                                 //	Если будем укладывать кирпич пограничный для dw с меньшим x, посчитать длину укладываемого усеченного кирпича 
                                 if (z - vecShBlock.z/2 - deltaAbs > vecElementBorder [j].x - vecShBlock.x/2 && z - vecShBlock.z/2 - deltaAbs < vecElementBorder [j].x + vecShBlock.x/2) {
@@ -253,7 +250,7 @@ public class AnimCreate : MonoBehaviour
                                     shBlockLength = Mathf.Round (shBlockLength * 100f) / 100f;			// округлить длину кирпича до 2 знаков после запятой
                                     fCreate = true;														// разрешить создание
 
-                                    print (z + " YR+d:" + delta+ " avrg:"+avrg+" shBlockLength:"+shBlockLength+"--qwetY "+qwetY+" ++Y "+qwerY);
+                                    print (z + " YR+d:" + delta+ " avrg:"+avrg+" shBlockLength:"+shBlockLength+"--yBorderFrom "+yBorderFrom+" ++Y "+yBorderTo);
                                 }
 
                                 fSmall = true;														// разрешить укладывание усеченных кирпичей
@@ -269,36 +266,30 @@ public class AnimCreate : MonoBehaviour
                             print ("xSmall:" + xSmall);
                         // Positions are in brick units (delta + index + xSmall) times brick length
                         // along the wall direction.
-                        FindBorder (1000, Begin.x + (delta+nKolInLine + xSmall)* vecShBlock.x*Mathf.Cos(aAngleRad[i]), Begin.z + (delta+nKolInLine + xSmall)* vecShBlock.x*Mathf.Sin(aAngleRad[i]), aAngleRad[i]);
+                        FindBorder (1000, vecBegin.x + (delta+nKolInLine + xSmall)* vecShBlock.x*Mathf.Cos(aAngleRad[i]), vecBegin.z + (delta+nKolInLine + xSmall)* vecShBlock.x*Mathf.Sin(aAngleRad[i]), aAngleRad[i]);
                         // Both branches instantiate the same block; at an opening's edge (fSmall) its
                         // script ShBlock trims it to shBlockLength.
                         if (z >= vecShBlock.x/2) {
                             // Bricks sit at the row height y that was checked.
                             Instantiate (gShBlock, 
                                 new Vector3 (
-                                Begin.x+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Cos(aAngleRad[i]), 
+                                vecBegin.x+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Cos(aAngleRad[i]), 
                                 y, 
-                                Begin.z+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Sin(aAngleRad[i])),
+                                vecBegin.z+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Sin(aAngleRad[i])),
                                 transform.rotation);	// создать полнфй shBlock и присвоить координаты начала
                         }
                         else {
                             Instantiate (gShBlock, 
                                 new Vector3 (
-                                Begin.x+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Cos(aAngleRad[i]), 
+                                vecBegin.x+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Cos(aAngleRad[i]), 
                                 y, 
-                                Begin.z+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Sin(aAngleRad[i])),
+                                vecBegin.z+(delta+nKolInLine+xSmall) * vecShBlock.x*Mathf.Sin(aAngleRad[i])),
                                 transform.rotation);	// создать усеченный shBlock и присвоить координаты начала
                         }
 
                         yield return new WaitForSeconds (0.01f);
                     } else
                         fNext = true;
-
-                    Vector3 vecTemp = new Vector3 (
-                                          Begin.x + 1.1f * n * vecShBlock.x * Mathf.Cos (aAngleRad [i]), 
-                                          y, 
-                                          Begin.z + n * vecShBlock.x * Mathf.Sin (aAngleRad [i]));
-                    float qwert = Begin.x + (delta+nKolInLine) * vecShBlock.x *Mathf.Cos(degToRad);
 
                     // Rounding to one decimal stops float drift from leaving a tiny positive
                     // remainder that would add an extra brick.
