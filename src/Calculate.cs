@@ -224,8 +224,7 @@ public class Calculate : MonoBehaviour {
       }
       // Plate index 0 is skipped here and in the per-floor loops, so plates are counted from index
       // 1.
-      int num1 = 1;
-      for (int i = num1; i < Main.numPlate; i++) {
+      for (int i = 1; i < Main.numPlate; i++) {
         if (Main.aPlateFloor[i] == 0 && Main.aVecPlateScale[i] != Vector3.zero) {
           aNPlate[0]++;
         }
@@ -308,7 +307,7 @@ public class Calculate : MonoBehaviour {
             }
           }
         }
-        print ("FLOOR:" + i + " totalW allS: " + totalWallS[i] + " aSDoor Window " + aSDoorWindow[i]);
+        print ("FLOOR:" + i + " totalWallS: " + totalWallS[i] + " aSDoorWindow " + aSDoorWindow[i]);
         // Openings are subtracted from floor volume and area only after all walls of the floor are
         // summed.
         totalWallV [i] = totalWallV [i] - aVDoorWindow [i];
@@ -329,7 +328,7 @@ public class Calculate : MonoBehaviour {
           totalWallInsulatorMaterial[i] = aNWallInsulatorMaterial[i] * Price.insulate[Menu.typeWallInsulate];
           totalWallInsulatorWork[i] = aNWallInsulatorMaterial[i] * (vecBrick.x * vecBrick.y * vecBrick.z) * Price.brickwork;
         }
-        print ("total WallV " + totalWallV [i]);
+        print ("totalWallV " + totalWallV [i]);
 
         totalPenobetonAll = totalPenobetonAll + totalPenobeton[i];
 
@@ -404,14 +403,12 @@ public class Calculate : MonoBehaviour {
         break;
       case 0:
         Result = Result + "\n Тип фундамента - Ленточный.";
-        // The "м" suffix is appended before Convert.ToString, which then receives a string already
-        // joined.
-        Result = Result + "\n Толщина * Высота: " + System.Convert.ToString(Main.blockFundWidth) + "м * " + System.Convert.ToString(Main.height[0] + "м");
+        Result = Result + "\n Толщина * Высота: " + System.Convert.ToString(Main.blockFundWidth) + "м * " + Main.height[0] + "м";
         Result = Result + "\n Объем фундамента " + System.Convert.ToString(vFund);
         break;
       case 1:
         Result = Result + "\n Тип фундамента - Ростверковый.";
-        Result = Result + "\n Толщина * Высота: " + System.Convert.ToString(Main.blockFundWidth) + "м * " + System.Convert.ToString(Main.height[0] + "м");
+        Result = Result + "\n Толщина * Высота: " + System.Convert.ToString(Main.blockFundWidth) + "м * " + Main.height[0] + "м";
         Result = Result + "\n Столбы: Количество- " + Main.numFundPillarMax + "шт";
         Result = Result + "\n Диаметр * Высота столбов: " + Main.blockFundDiam + "м * " + Main.blockFundPillarHeight + "м";
         Result = Result + "\n Объем фундамента " + System.Convert.ToString(vFund);

@@ -396,19 +396,19 @@ public class Main : MonoBehaviour
         if (fLoadFileList)
         {
             // ServerData is created with new only to run its coroutine on this MonoBehaviour.
-            ServerData Script = new ServerData();
+            ServerData serverData = new ServerData();
             fLoadFileList = false;
-            StartCoroutine(Script.LoadFileList());
+            StartCoroutine(serverData.LoadFileList());
         }
 
         //  чтение файла  
         if (fLoadBegin)
         {
-            ServerData Script1 = new ServerData();
+            ServerData serverData = new ServerData();
             fLoadBegin = false;
             // fLoadData is cleared before the load starts so that LoadHouse waits for fresh data.
             fLoadData = false;
-            StartCoroutine(Script1.LoadHBData());
+            StartCoroutine(serverData.LoadHBData());
             StartCoroutine(LoadHouse());
         }
 
@@ -1203,7 +1203,7 @@ public class Main : MonoBehaviour
                 numPlateOnFloor = System.Convert.ToInt16(houseWidth);
                 for (int n=numPlateOnFloorPrev+1;n <= (houseWidth);n++)
                 {
-                    print("numPlate0: " + numPlate + " numPlateOnFloorPrev" + numPlateOnFloorPrev + " hou seWi dth" + houseWidth);
+                    print("numPlate0: " + numPlate + " numPlateOnFloorPrev" + numPlateOnFloorPrev + " houseWidth" + houseWidth);
                     aVecPlate[numPlate] = new Vector3(plateWidth / 2 + n - 1, 0, houseLenght / 2);
                     aVecPlateScale[numPlate] = new Vector3(houseLenght, plateThickness, plateWidth);
                     aVecPlateRotate[numPlate] = new Vector3(0, 90, 0);
@@ -1297,7 +1297,7 @@ public class Main : MonoBehaviour
 
         numFloorMaxPrev = numFloorMax;
 
-        print(n+" AddFloor m a x: "+numFloorMax);
+        print(n+" AddFloor max: "+numFloorMax);
 
         for (n = nfp + 1;n <= numFloorMax; n++)
         {
