@@ -16,9 +16,9 @@ public class Reklama : MonoBehaviour
 	
 	private int posY;
 	
-	private int n=1;
+	private int numBanner=1;
 	
-	private int p=1;
+	private int numCycle=1;
 	void Start ()
 	{
 		posY=Screen.height-50;
@@ -40,7 +40,7 @@ public class Reklama : MonoBehaviour
 				  Application.OpenURL("http://banner-sponsor.example/");
 				}
 		
-		switch(n)
+		switch(numBanner)
 		{
 		case 1: GUI.DrawTexture(new Rect(Menu.menuMasterLeftWidth,posY,220,50),texBannerAutomate); break;
 		case 2: GUI.DrawTexture(new Rect(Menu.menuMasterLeftWidth,posY,220,50),texBannerShkaf); break;
@@ -48,11 +48,11 @@ public class Reklama : MonoBehaviour
 		case 4: GUI.DrawTexture(new Rect(Menu.menuMasterLeftWidth,posY,220,50),texBannerTelefon); break;
 		}
 		
-		// After more than six cycles it starts sliding once; setting p to 10 keeps a second
+		// After more than six cycles it starts sliding once; setting numCycle to 10 keeps a second
 		// coroutine from starting.
-		if(p>6 && p<10)
+		if(numCycle>6 && numCycle<10)
 		{
-			p=10;
+			numCycle=10;
 			StartCoroutine(posYmove());
 		}
 	  }
@@ -64,11 +64,11 @@ public class Reklama : MonoBehaviour
 		{
 			// One cycle takes 11 seconds: 5 on the last image, then 2 on each of the first three.
 			yield return (new WaitForSeconds(5));
-			n=1; yield return (new WaitForSeconds(2));
-			n=2; yield return (new WaitForSeconds(2));
-			n=3; yield return (new WaitForSeconds(2));
-			n=4;
-			p++;
+			numBanner=1; yield return (new WaitForSeconds(2));
+			numBanner=2; yield return (new WaitForSeconds(2));
+			numBanner=3; yield return (new WaitForSeconds(2));
+			numBanner=4;
+			numCycle++;
 		}
 		
 	}

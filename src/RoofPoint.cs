@@ -5,7 +5,7 @@ public class RoofPoint : MonoBehaviour
 	int num;
 	int nearLess;
 	int nearMore;
-	int k;
+	int nearKonek;
 
 	// Use this for initialization
 	void Start ()
@@ -22,11 +22,11 @@ public class RoofPoint : MonoBehaviour
 		// Neighbours are re-read every frame, so changes made in Roof show up here.
 		nearLess = Roof.aPointNearLess[num];
 		nearMore = Roof.aPointNearMore[num];
-		k = Roof.aPointNearKonek[num];
+		nearKonek = Roof.aPointNearKonek[num];
 
 	}
 
 	void OnMouseOver(){
-		print ("kraj"+num+"nearLess"+nearLess+"nearMore"+nearMore+" konek"+k);
+		print ("kraj"+num+"nearLess"+nearLess+"nearMore"+nearMore+" konek"+nearKonek);
 	}
 }
