@@ -1,10 +1,9 @@
 using System.Globalization;
 using System.IO;
-using System.Net;
 using UnityEngine;
 using Xunit;
 
-public class SlipTests
+public class LocalFileTests
 {
     [Fact]
     public void LocalFileSavesAndLoadsBack()
@@ -36,26 +35,5 @@ public class SlipTests
         Assert.Equal(200, Main.aElementType[2]);
         Assert.Equal(new Vector3(3, 1, 0), Main.aVecElement[2]);
         Assert.Equal(new Vector3(0.9f, 2, 0.475f), Main.aVecElementScale[2]);
-    }
-
-    [Fact]
-    public void AeratedConcreteIsPricedByEachFloorsBlocks()
-    {
-        using HttpListener server = ServerTests.StartServer(out string dir);
-        File.AppendAllText(Path.Combine(dir, "data", "price.txt"), "wall;36;Газобетонный блок;180\n");
-        Host.Start("wwww");
-        Host.Frames(300);
-        Menu.typeWallOnly = 35;
-        Main.numFloorMax = 3;
-        Host.Frames(300);
-        Main.fCalc = true;
-        Host.Frames(3);
-        Assert.NotNull(Calculate.Result);
-        for (int floor = 1; floor <= 3; floor++)
-        {
-            Assert.True(Calculate.aNWallMaterialPenobeton[floor] > 0);
-            Assert.Equal(Calculate.aNWallMaterialPenobeton[floor] * 180f, Calculate.totalPenobetonMaterial[floor], 1);
-            Assert.Equal(Calculate.totalPenobetonMaterial[floor] + Calculate.totalPenobetonWork[floor], Calculate.totalPenobeton[floor]);
-        }
     }
 }

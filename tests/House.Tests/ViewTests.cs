@@ -1,3 +1,5 @@
+using System.IO;
+using System.Net;
 using UnityEngine;
 using Xunit;
 
@@ -90,6 +92,27 @@ public class ViewTests
         Assert.Equal(v * Price.fundamentBeton[1] + Roof.roofArea * Price.roof[1] + bricks * Price.wall[1], Calculate.totalMaterial, 2f);
         Assert.Equal(v * (Price.kotlovanVykopatVruchnuu + Price.zalivkaFundamenta) + Roof.roofArea * Price.krovelnyeRaboty + 3 * Price.montazhPlitKran
             + 250 * Price.cementnayaStyazhka + bricks * 0.25f * 0.12f * 0.065f * Price.brickwork, Calculate.totalWork, 2f);
+    }
+
+    [Fact]
+    public void AeratedConcreteIsPricedByEachFloorsBlocks()
+    {
+        using HttpListener server = ServerTests.StartServer(out string dir);
+        File.AppendAllText(Path.Combine(dir, "data", "price.txt"), "wall;36;Газобетонный блок;180\n");
+        Host.Start("wwww");
+        Host.Frames(300);
+        Menu.typeWallOnly = 35;
+        Main.numFloorMax = 3;
+        Host.Frames(300);
+        Main.fCalc = true;
+        Host.Frames(3);
+        Assert.NotNull(Calculate.Result);
+        for (int floor = 1; floor <= 3; floor++)
+        {
+            Assert.True(Calculate.aNWallMaterialPenobeton[floor] > 0);
+            Assert.Equal(Calculate.aNWallMaterialPenobeton[floor] * 180f, Calculate.totalPenobetonMaterial[floor], 1);
+            Assert.Equal(Calculate.totalPenobetonMaterial[floor] + Calculate.totalPenobetonWork[floor], Calculate.totalPenobeton[floor]);
+        }
     }
 
     static void LooksAt(Transform t, Vector3 centre)
