@@ -499,20 +499,20 @@ public class Calculate : MonoBehaviour {
   /// Area this instance.
   /// </summary>
   public float Area() {
-    Vector3 result1 = Vector3.zero;
-    Vector3[] ps1 = new Vector3[3];
-    ps1 [0] = new Vector3 (1.0f, .0f, .0f);
-    ps1 [1] = new Vector3 (0.0f, 1.0f, 0.0f);
-    ps1 [2] = new Vector3 (0.0f, 0.0f, 0.0f);
-    int i = ps1.Length - 1;
+    Vector3 result = Vector3.zero;
+    Vector3[] points = new Vector3[3];
+    points [0] = new Vector3 (1.0f, .0f, .0f);
+    points [1] = new Vector3 (0.0f, 1.0f, 0.0f);
+    points [2] = new Vector3 (0.0f, 0.0f, 0.0f);
+    int i = points.Length - 1;
     // Shoelace-style sum: half the magnitude of the summed cross products of consecutive vertices
     // gives the polygon area.
-    for (int j = 0; j < ps1.Length; ++j) {
-      result1 = result1 + Vector3.Cross(ps1[j], ps1[i]);
+    for (int j = 0; j < points.Length; ++j) {
+      result = result + Vector3.Cross(points[j], points[i]);
       i = j;
     }
-    result1 = result1 * .5f;
-    print (result1);
-    return result1.magnitude;
+    result = result * .5f;
+    print (result);
+    return result.magnitude;
   }
 }
